@@ -1,0 +1,14 @@
+/// <summary>
+/// Example row; id must be unique within its table.
+/// </summary>
+public class Config_Example2 
+{
+    
+	public int id;
+
+	public string name;
+
+
+	public int level;
+
+}

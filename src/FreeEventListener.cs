@@ -1,0 +1,96 @@
+using System;
+
+public class FreeEventListener
+{
+    Action _listeners;
+    public void SendEvent()
+    {
+        if (_listeners != null)
+        {
+            _listeners();
+        }
+    }
+    public void AddListener(Action p_action, bool p_init = true)
+    {
+        _listeners += p_action;
+        if (p_init)
+            SendEvent();
+    }
+    public void RemoveListener(Action p_action)
+    {
+        _listeners -= p_action;
+    }
+
+    Action<string> _listeners_string;
+    public void SendEvent(string p_string)
+    {
+        if (_listeners_string != null)
+        {
+            _listeners_string(p_string);
+        }
+    }
+    public void AddListener(Action<string> p_action)
+    {
+        _listeners_string += p_action;
+    }
+    public void RemoveListener(Action<string> p_action)
+    {
+        _listeners_string -= p_action;
+    }
+
+    Action<int> _listeners_int;
+    public void SendEvent(int p_int)
+    {
+        if (_listeners_int != null)
+            _listeners_int(p_int);
+    }
+    public void AddListener(Action<int> p_action)
+    {
+        _listeners_int += p_action;
+    }
+    public void RemoveListener(Action<int> p_action)
+    {
+        _listeners_int -= p_action;
+    }
+
+    Action<long, int> _listeners_long_int;
+    public void SendEvent(long p_long, int p_int)
+    { 
+        if (_listeners_long_int != null)
+            _listeners_long_int(p_long, p_int);
+    }
+    public void AddListener(Action<long, int> p_action)
+    {
+        _listeners_long_int += p_action;
+    }
+    public void RemoveListener(Action<long, int> p_action)
+    {
+        _listeners_long_int -= p_action;
+    }
+
+
+    Action<long, string> _listeners_long_string;
+    public void SendEvent(long p_long, string p_str)
+    {
+        if (_listeners_long_string != null)
+            _listeners_long_string(p_long, p_str);
+    }
+    public void AddListener(Action<long, string> p_action)
+    {
+        _listeners_long_string += p_action;
+    }
+    public void RemoveListener(Action<long, string> p_action)
+    {
+        _listeners_long_string -= p_action;
+    }
+
+
+    public void Clear()
+    {
+        _listeners = null;
+        _listeners_string = null;
+        _listeners_int = null;
+        _listeners_long_string = null;
+        _listeners_long_int = null;
+    }
+}

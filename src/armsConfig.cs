@@ -1,0 +1,92 @@
+/// <summary>
+/// One weapon row; id is its lookup key and must be unique.
+/// </summary>
+public class armsConfig 
+{
+    
+	/// <summary>
+	/// Key for armsConfigManager.dict; a repeated value makes LoadData throw.
+	/// </summary>
+	public int id;
+
+	/// <summary>
+	/// The numbered strength and firepower fields are strings, so callers must parse them before
+	/// any arithmetic.
+	/// </summary>
+	public string strength0;
+
+	public string strength_expend0;
+
+	public string firepower0;
+
+	public string firepower_expend0;
+
+	public string strength1;
+
+	public string strength_expend1;
+
+	public string firepower1;
+
+	public string firepower_expend1;
+
+	public string strength2;
+
+	public string strength_expend2;
+
+	public string firepower2;
+
+	public string firepower_expend2;
+
+	public string strength3;
+
+	public string strength_expend3;
+
+	public string firepower3;
+
+	public string firepower_expend3;
+
+	public string strength4;
+
+	public string strength_expend4;
+
+	public string firepower4;
+
+	public string firepower_expend4;
+
+	public string strength5;
+
+	public string strength_expend5;
+
+	public string firepower5;
+
+	public string firepower_expend5;
+
+	public string strength6;
+
+	public string strength_expend6;
+
+	public string firepower6;
+
+	public string firepower_expend6;
+
+	public string strength7;
+
+	public string strength_expend7;
+
+	public string strength8;
+
+	public string strength_expend8;
+
+	public string firepower8;
+
+	public string firepower_expend8;
+
+	public string strength9;
+
+	public string strength_expend9;
+
+	public string firepower9;
+
+	public string firepower_expend9;
+
+}

@@ -1,0 +1,19 @@
+/// <summary>
+/// Limit row; id must be unique within its table.
+/// </summary>
+public class limitConfig 
+{
+    
+	public int id;
+
+	public int drop_probability;
+
+	public int arealv_highest;
+
+	public int frequency_highest;
+
+	public int strength_highest;
+
+	public int firepower_highest;
+
+}
