@@ -1,0 +1,14 @@
+// Stand-in for the EnhancedScroller package's EnhancedScrollerCellView: the base of the game's cell views.
+using UnityEngine;
+
+namespace EnhancedUI.EnhancedScroller
+{
+    public class EnhancedScrollerCellView : MonoBehaviour
+    {
+        public string cellIdentifier;
+        public int cellIndex;
+        public int dataIndex;
+
+        public virtual void RefreshCellView() { }
+    }
+}

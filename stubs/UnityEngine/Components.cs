@@ -1,0 +1,144 @@
+// Stand-in for Unity's rendering, animation, particle, audio and camera components. They keep their
+// values as plain state (nothing is drawn, animated or heard): Renderer, SpriteRenderer, MeshRenderer,
+// Animator (+ RuntimeAnimatorController, AnimationClip, AnimationEvent), ParticleSystem, AudioSource,
+// AudioClip, and an orthographic Camera on the Screen.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        public bool enabled { get; set; } = true;
+        public int sortingOrder { get; set; }
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+        public bool flipX { get; set; }
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public sealed class AnimationEvent
+    {
+        public string functionName { get; set; }
+        public float time { get; set; }
+    }
+
+    public class AnimationClip : Object
+    {
+        private readonly List<AnimationEvent> _events = new List<AnimationEvent>();
+
+        /// <summary>Length in seconds (settable so the host can build clips).</summary>
+        public float length { get; set; } = 1f;
+        public AnimationEvent[] events { get { return _events.ToArray(); } }
+        public void AddEvent(AnimationEvent evt) { _events.Add(evt); }
+    }
+
+    public class RuntimeAnimatorController : Object
+    {
+        /// <summary>The controller's clips (settable so the host can build controllers).</summary>
+        public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+    }
+
+    /// <summary>Stores parameters and the last state played; plays nothing.</summary>
+    public class Animator : Behaviour
+    {
+        private readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
+
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public string currentState { get; private set; }
+
+        public void SetBool(string name, bool value) { _bools[name] = value; }
+        public bool GetBool(string name) { return _bools.TryGetValue(name, out bool v) && v; }
+        public void SetTrigger(string name) { _bools[name] = true; }
+        public void Play(string stateName) { currentState = stateName; }
+    }
+
+    public class ParticleSystem : Component
+    {
+        public float duration { get; set; } = 1f;
+        public bool isPlaying { get; private set; }
+
+        public void Play(bool withChildren = true) { Set(true, withChildren); }
+        public void Stop(bool withChildren = true) { Set(false, withChildren); }
+
+        void Set(bool playing, bool withChildren)
+        {
+            if (!withChildren) { isPlaying = playing; return; }
+            foreach (ParticleSystem ps in GetComponentsInChildren<ParticleSystem>(true)) ps.isPlaying = playing;
+        }
+    }
+
+    public class AudioClip : Object
+    {
+        /// <summary>Length in seconds (a blank clip lasts 1 s).</summary>
+        public float length { get; set; } = 1f;
+    }
+
+    /// <summary>Plays nothing: isPlaying is true from Play until Stop, or for the clip's length when not looping.</summary>
+    public class AudioSource : Behaviour
+    {
+        [System.NonSerialized] private bool _playing;
+        [System.NonSerialized] private double _startedAt;
+
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public bool loop { get; set; }
+        public float spatialBlend { get; set; }
+        public float maxDistance { get; set; } = 500f;
+
+        public bool isPlaying
+        {
+            get { return _playing && (loop || (clip != null && Time._unscaledTime < _startedAt + clip.length)); }
+        }
+
+        public void Play() { _playing = true; _startedAt = Time._unscaledTime; }
+        public void Stop() { _playing = false; }
+
+        internal override void EngineDisable() { _playing = false; }
+    }
+
+    /// <summary>Orthographic camera; world/screen conversions use its transform position and the Screen size.</summary>
+    public class Camera : Behaviour
+    {
+        public bool orthographic { get; set; } = true;
+        public float orthographicSize { get; set; } = 16f;
+        public float aspect { get { return Screen.width / (float)Screen.height; } }
+
+        /// <summary>The first active, enabled camera in the scene.</summary>
+        public static Camera main
+        {
+            get
+            {
+                foreach (Camera c in EngineHost._cameras) if (!c._destroyed) return c;
+                return null;
+            }
+        }
+
+        internal override void EngineEnable() { EngineHost._cameras.Add(this); }
+        internal override void EngineDisable() { EngineHost._cameras.Remove(this); }
+
+        public Vector3 ViewportToWorldPoint(Vector3 position)
+        {
+            Vector3 p = transform.position;
+            return new Vector3(p.x + (position.x - 0.5f) * 2f * orthographicSize * aspect,
+                               p.y + (position.y - 0.5f) * 2f * orthographicSize, p.z + position.z);
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 p = transform.position;
+            float vx = (position.x - p.x) / (2f * orthographicSize * aspect) + 0.5f;
+            float vy = (position.y - p.y) / (2f * orthographicSize) + 0.5f;
+            return new Vector3(vx * Screen.width, vy * Screen.height, position.z - p.z);
+        }
+    }
+}
