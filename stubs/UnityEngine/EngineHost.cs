@@ -215,7 +215,7 @@ namespace UnityEngine
         {
             foreach (AsyncOperation op in _sceneLoads.ToArray())
             {
-                if (op.progress < 0.9f) { op.progress = Mathf.Min(0.9f, op.progress + 0.3f); continue; }
+                if (op.progress < 0.9f) { op.progress = Mathf.Min(0.9f, op.progress + 0.02f); continue; }
                 if (!op.allowSceneActivation) continue;
                 _sceneLoads.Remove(op);
                 try { LoadScene(op._sceneName); }
