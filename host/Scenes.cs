@@ -340,8 +340,34 @@ public static class Scenes
 
         Register("Prefabs/bgChip", With(Root("bgChip"), null, typeof(SpriteRenderer)));
         Register("TextPrompt", With(Root("TextPrompt"), null, typeof(TMPro.TextMeshPro)));
+        LevelPrefabs();
         Register("Prefabs/WuQiCellView", With(Root("WuQiCellView", true), null, typeof(WuQiCellView)));
         Register("Prefabs/HeXinCellView", With(Root("HeXinCellView", true), null, typeof(HeXinCellView)));
+    }
+
+    /// <summary>
+    /// What a level spawns: the enemies (the collider on a direct child named "Enemy"), the props (PropManager
+    /// adds Prop; its collider is on the root, whose name holds "Prop") and the effects (EffectManager adds Effect).
+    /// </summary>
+    static void LevelPrefabs()
+    {
+        foreach (EnemyType type in Enum.GetValues(typeof(EnemyType)))
+        {
+            if (type == EnemyType.Null) continue;
+            GameObject enemy = With(Root(type.ToString()), null, typeof(SpriteRenderer), typeof(Enemy));
+            Trigger(Obj(God.NAME_ENEMY, enemy.transform), 0.5f);
+            Register("Enemy/" + type, enemy);
+        }
+        foreach (string name in new[] { "Prop001", "Prop002", "Prop003", "Prop004", "Prop005", "Prop006", "Prop007", "Prop008", "PropBox", "PropMoney" })
+        {
+            GameObject prop = Root(name);
+            Obj("sprite", prop.transform, typeof(SpriteRenderer));
+            Trigger(prop, 0.5f);
+            Register("Prop/" + name, prop);
+        }
+        foreach (string name in new[] { "ExplosionFireballBlue", "SoftFightAction", "SoftFightAction_adv", "MagicNovaBlue",
+                                        "MagicSoftmuzzleFire", "WuQi005Bomb", "PowerupActivateGreen", "LightningExplosionBlue" })
+            Register("Effect/" + name, With(Root(name), null, typeof(ParticleSystem)));
     }
 
     /// <summary>

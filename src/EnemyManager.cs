@@ -77,10 +77,7 @@ public class EnemyManager : MonoBehaviour
             _tempEnemyObject = Instantiate(Resources.Load(_enemyPath + p_type.ToString())) as GameObject;
             _tempEnemyObject.name = p_type.ToString();
             _tempEnemyObject.transform.parent = transform;
-            // 与道具一样，预制体上没有脚本时运行时添加
             _tempEnemy = _tempEnemyObject.GetComponent<Enemy>();
-            if (_tempEnemy == null)
-                _tempEnemy = _tempEnemyObject.AddComponent<Enemy>();
             _tempEnemyObject = null;
         }
         Enemy t_enemy = _tempEnemy;
