@@ -43,11 +43,6 @@ namespace LFramework
         public static List<T> Load<T>()
         {
             TextAsset t_asset = Resources.Load(CONFIG_PATH + typeof(T).Name) as TextAsset;
-            if (t_asset == null)
-            {
-                Debug.LogError("ConfigLoadManager: missing config " + CONFIG_PATH + typeof(T).Name);
-                return new List<T>();
-            }
             return JsonMapper.ToObject<List<T>>(t_asset.text);
         }
     }

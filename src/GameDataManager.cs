@@ -47,15 +47,7 @@ public class GameDataManager : MonoBehaviour
         gameData = null;
         if (PlayerPrefs.HasKey(KEY_GAME_DATA))
         {
-            try
-            {
-                gameData = JsonMapper.ToObject<GameData>(PlayerPrefs.GetString(KEY_GAME_DATA));
-            }
-            catch (Exception e)
-            {
-                Debug.LogError("GameDataManager: bad save, starting a new player. " + e.Message);
-                gameData = null;
-            }
+            gameData = JsonMapper.ToObject<GameData>(PlayerPrefs.GetString(KEY_GAME_DATA));
         }
         if (gameData == null)
         {
