@@ -221,6 +221,7 @@ public static class Scenes
         GameView((View_game)v["view_game"]);
         OverView((View_over)v["view_over"]);
         GetWuQiView((View_getWuQi)v["view_geWuQi"]);
+        ReviveView((View_revive)v["view_revive"]);
         Txt("text", ui.view_prompt.transform);   // View_prompt.ShowDialog: GetComponentInChildren<Text>
         TeachButtons((View_teach_bt)v["view_teach_bt"], (View_main)v["view_main"]);
         Wake(canvas);
@@ -304,6 +305,15 @@ public static class Scenes
         Group(w, w.obj_goods, "icon_goods", "count_goods");
         Group(w, w.obj_wuQi, "icon", "stars");
         Group(w, w.obj_box, "boxAnimator");
+    }
+
+    /// <summary>The revive offer's back button (shown by the countdown after 1 s) calls BackMenu, as its inspector wiring does.</summary>
+    static void ReviveView(View_revive r)
+    {
+        Button back = UI("back_btn", r.transform, typeof(Image), typeof(Button)).GetComponent<Button>();
+        back.onClick.AddListener(r.BackMenu);
+        back.gameObject.SetActive(false);
+        r.back_btn = back.gameObject;
     }
 
     /// <summary>
