@@ -28,10 +28,10 @@ public class View_prompt : MonoBehaviour
 
     public void ShowDialog(string p_text)
     {
-        // The Text child is looked up lazily on first use and then cached.
+        // The Text child is looked up lazily on first use (the view is still hidden then) and then cached.
         if (_text == null)
         {
-            _text = transform.GetComponentInChildren<Text>();
+            _text = transform.GetComponentInChildren<Text>(true);
         }
 
         _text.text = p_text;

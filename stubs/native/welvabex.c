@@ -136,7 +136,10 @@ EXPORT void Welvabex_Analytics_event4(const char *eventId, void *attributes, int
 }
 
 /* ---- LyCrash_c: logs and reports are printed ---- */
-EXPORT void Welvabex_LyCrash_printLog(int priority, const char *text) { Log("log(%d) %s", priority, Str(text)); }
+/* Only the first line of the text (the message before its traceback) is printed. */
+EXPORT void Welvabex_LyCrash_printLog(int priority, const char *text) {
+    Log("log(%d) %.*s", priority, (int)strcspn(Str(text), "\n"), Str(text));
+}
 EXPORT void Welvabex_LyCrash_setUserSceneTag(const char *userSceneTag) { Log("crash sceneTag %s", Str(userSceneTag)); }
 EXPORT void Welvabex_LyCrash_reportException(int category, const char *type, const char *msg, const char *traceback) {
     (void)traceback;
@@ -149,7 +152,7 @@ EXPORT void Welvabex_LyCrash_reportException2(int category, const char *type, co
 
 /* ---- LyGames_c ---- */
 /* Registered listeners, kept so the stand-in (or a later extension of it) can call them. */
-static VoidFunc _onBecameForeground, _onBecameBackground, _onAwaken, _onPauseMusic, _onResumeMusic;
+static VoidFunc _onSplashScreenFinish, _onBecameForeground, _onBecameBackground, _onAwaken, _onPauseMusic, _onResumeMusic;
 
 EXPORT void Welvabex_Games_getSafeInsets(float *left, float *top, float *right, float *bottom) {
     if (left) *left = 0;
@@ -158,8 +161,11 @@ EXPORT void Welvabex_Games_getSafeInsets(float *left, float *top, float *right, 
     if (bottom) *bottom = 0;
 }
 
-/* There is no splash screen, so it has already finished: the listener is called at once. */
-EXPORT void Welvabex_Games_onSplashScreenFinish(VoidFunc listener) { if (listener) listener(); }
+/* There is no splash screen, so it has already finished: the listener is kept and called at once. */
+EXPORT void Welvabex_Games_onSplashScreenFinish(VoidFunc listener) {
+    _onSplashScreenFinish = listener;
+    if (listener) listener();
+}
 
 EXPORT void Welvabex_Games_setOnBecameForegroundListener(VoidFunc listener) { _onBecameForeground = listener; }
 EXPORT void Welvabex_Games_setOnBecameBackgroundListener(VoidFunc listener) { _onBecameBackground = listener; }
