@@ -50,8 +50,13 @@ public static class HostProgram
         switch (a[0])
         {
             case "tap":
-                GameObject target = Find(a[1], a.Length > 2 ? int.Parse(a[2]) : 1);
-                if (target == null) Console.WriteLine("no active object " + a[1]);
+                // NAME may hold spaces (the scroller's cells "Cell 0", "Cell 1"); a last word that is a number is N,
+                // unless the whole is a name.
+                string name = p_line.Substring(4).Trim();
+                int n = 1, space = name.LastIndexOf(' ');
+                if (space > 0 && Find(name) == null && int.TryParse(name.Substring(space + 1), out int k)) { n = k; name = name.Substring(0, space); }
+                GameObject target = Find(name, n);
+                if (target == null) Console.WriteLine("no active object " + name);
                 else EventSystemHost.Click(target);
                 break;
             case "touch":
@@ -89,7 +94,7 @@ public static class HostProgram
         return EngineHost.SceneObjects().Where(o => o.name == p_name && o.activeInHierarchy).Skip(p_n - 1).FirstOrDefault();
     }
 
-    /// <summary>The active views of UIMananger in field order (or the active roots), each with its texts.</summary>
+    /// <summary>The active views of UIMananger in field order (or the active roots), each with its texts and its images' sprites.</summary>
     public static string Show()
     {
         var sb = new System.Text.StringBuilder();
@@ -101,8 +106,11 @@ public static class HostProgram
         {
             if (view == null || !view.activeInHierarchy) continue;
             sb.AppendLine("[" + view.name + "]");
-            foreach (Text t in view.GetComponentsInChildren<Text>())
-                sb.AppendLine("  " + t.name + ": " + t.text);
+            foreach (Graphic g in view.GetComponentsInChildren<Graphic>())
+            {
+                if (g is Text t) sb.AppendLine("  " + t.name + ": " + t.text);
+                else if (g is Image i && i.sprite != null) sb.AppendLine("  " + i.name + ": [" + i.sprite.name + "]");
+            }
         }
         return sb.ToString();
     }

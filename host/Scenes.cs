@@ -341,8 +341,16 @@ public static class Scenes
         Register("Prefabs/bgChip", With(Root("bgChip"), null, typeof(SpriteRenderer)));
         Register("TextPrompt", With(Root("TextPrompt"), null, typeof(TMPro.TextMeshPro)));
         LevelPrefabs();
-        Register("Prefabs/WuQiCellView", With(Root("WuQiCellView", true), null, typeof(WuQiCellView)));
-        Register("Prefabs/HeXinCellView", With(Root("HeXinCellView", true), null, typeof(HeXinCellView)));
+        Register("Prefabs/WuQiCellView", Cell<WuQiCellView>(c => c.toggle = c.GetComponent<Toggle_Self>()));
+        Register("Prefabs/HeXinCellView", Cell<HeXinCellView>(c => c.toggle = c.GetComponent<Toggle_Self>()));
+    }
+
+    /// <summary>A scroller cell: the cell is tapped itself, so its Toggle_Self is on its root (set into its toggle field).</summary>
+    static GameObject Cell<T>(Action<T> setToggle) where T : Component
+    {
+        GameObject root = With(Root(typeof(T).Name, true), null, typeof(Toggle_Self), typeof(T));
+        setToggle(root.GetComponent<T>());
+        return root;
     }
 
     /// <summary>

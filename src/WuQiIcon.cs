@@ -13,9 +13,10 @@ public class WuQiIcon : MonoBehaviour
 
     public void SetIcon(WuQiType p_type)
     {
-        // The Image is found lazily on first use; with no child Image the call does nothing.
+        // The Image is found lazily on first use, hidden or not (the reward popup sets the icon while
+        // the weapon is still hidden); with no child Image the call does nothing.
         if (_icon == null)
-            _icon = transform.GetComponentInChildren<Image>();
+            _icon = transform.GetComponentInChildren<Image>(true);
         if(_icon != null)
         {
             if (!_iconCache.ContainsKey((int)p_type))
