@@ -331,6 +331,7 @@ public static class Scenes
         GameObject bullet = Bullet("WuQi/WuQi001Bullet", God.NAME_PLAYER_BULLET, 0.2f);
         // WuQi001: shotCtrl01/02 fire left and right, 03/04 up and down (its animators pair them so).
         BuildWeapon("WuQi001", typeof(WuQi001), typeof(UbhBaseShot), new[] { 90f, -90f, 0f, 180f }, bullet);
+        WeaponPrefabs();
 
         GameObject coin = Root("jinbi");   // GoldPool: the collider's own object is named "jinbi" and is the UbhBullet
         coin.AddComponent<SpriteRenderer>();
@@ -413,7 +414,7 @@ public static class Scenes
     /// from a shot object of shotType turned to its angle (0 = up). Animators etc. come from Fill.
     /// </summary>
     public static GameObject BuildWeapon(string name, Type weapon, Type shotType, float[] angles, GameObject bullet,
-        int bursts = 5, float afterDelay = 0.3f, float speed = 12f)
+        int bursts = 5, float afterDelay = 0.3f, float speed = 12f, Action<GameObject> shape = null)
     {
         GameObject root = Root(name);
         Component w = root.AddComponent(weapon);
@@ -430,7 +431,95 @@ public static class Scenes
             FieldInfo f = weapon.GetField(field);
             if (f != null) f.SetValue(w, ctrl);
         }
+        if (shape != null) shape(root);
         Register("WuQi/" + name, root);
         return root;
+    }
+
+    /// <summary>
+    /// The side weapons WuQi002 ... WuQi010 (WuQiType WuQI02 ... WuQI10). The class each prefab carries follows
+    /// the numbers where the code tells them (WuQi002, Weapon003 ... Weapon005; the bullet scripts WuQi005_audio,
+    /// WuQiBullet006, WuQi008_audio, WuQi009_audio); the three pair/cycle classes share the rest, the slow
+    /// one-at-a-time QuadCycleWeapon throwing the black holes. Controllers fire one shot per start (the weapons
+    /// time them), except Weapon003's, which fire every m_afterDelay until stopped.
+    /// </summary>
+    static void WeaponPrefabs()
+    {
+        GameObject plain = Bullet("WuQi/WuQiBullet", God.NAME_PLAYER_BULLET, 0.2f);
+        GameObject homing = Bullet("WuQi/WuQi005Bullet", God.NAME_PLAYER_BULLET, 0.25f);
+        homing.AddComponent<WuQi005_audio>();
+        // The black hole pulls and hurts what its own trigger catches; Border releases it (its collider is a "PlayerBullet").
+        GameObject hole = Bullet("WuQi/WuQi006Bullet", God.NAME_PLAYER_BULLET, 1.5f);
+        hole.transform.GetChild(0).gameObject.AddComponent<WuQiBullet006>();
+        GameObject charm = Bullet("WuQi/WuQi008Bullet", God.NAME_PLAYER_BULLET, 0.3f);
+        charm.AddComponent<WuQi008_audio>();
+        GameObject lightning = Bullet("WuQi/WuQi009Bullet", God.NAME_PLAYER_BULLET, 0.3f);
+        lightning.AddComponent<WuQi009_audio>();
+        float[] cross = { 0f, 180f, 90f, -90f };        // fired 01, 03, 02, 04 they go round: up, left, down, right
+        float[] diagonal = { 45f, -45f, 135f, -135f };  // fired in pairs: the front two, then the back two
+        BuildWeapon("WuQi002", typeof(WuQi002), typeof(UbhBaseShot), cross, plain, 1, 0f);
+        BuildWeapon("WuQi003", typeof(Weapon003), typeof(UbhBaseShot), new float[8], plain, 1, 0.5f, 12f, Drones);
+        BuildWeapon("WuQi004", typeof(Weapon004), typeof(UbhBaseShot), new float[0], null, shape: Lasers);
+        // Weapon005: shotCtrl01 fires after animatorLeft, 03 after Up, 02 after Right, 04 after Down.
+        BuildWeapon("WuQi005", typeof(Weapon005), typeof(UbhHomingShot), new[] { 90f, -90f, 0f, 180f }, homing, 1, 0f, 10f,
+            go => go.GetComponent<Weapon005>().warningRange = WarningRange(go));
+        BuildWeapon("WuQi006", typeof(QuadCycleWeapon), typeof(UbhBaseShot), cross, hole, 1, 0f, 3f);
+        BuildWeapon("WuQi007", typeof(MultiShotWeapon), typeof(UbhBaseShot), diagonal, plain, 1, 0f);
+        BuildWeapon("WuQi008", typeof(QuadPairWeapon), typeof(UbhBaseShot), cross, charm, 1, 0f);
+        BuildWeapon("WuQi009", typeof(MultiShotWeapon), typeof(UbhBaseShot), cross, lightning, 1, 0f);
+        BuildWeapon("WuQi010", typeof(QuadPairWeapon), typeof(UbhBaseShot), diagonal, plain, 1, 0f);
+    }
+
+    /// <summary>The trigger in which Weapon003/005 pick their targets (colliders named with "Enemy").</summary>
+    static GameObject WarningRange(GameObject weapon)
+    {
+        GameObject range = Obj("warningRange", weapon.transform);
+        Trigger(range, 8f);
+        return range;
+    }
+
+    /// <summary>
+    /// Weapon003's squadron: eight drones round the ship, each turning its looping shot controller; the animator
+    /// on the weapon's own object (where the clip's event is sent) plays "wuqi003_xiaofeiji" while "m_active" is set.
+    /// </summary>
+    static void Drones(GameObject root)
+    {
+        Weapon003 w = root.GetComponent<Weapon003>();
+        w.WeaponTransforms = new Transform[8];
+        for (int i = 0; i < 8; i++)
+        {
+            Transform drone = Obj("drone" + i, root.transform, typeof(SpriteRenderer)).transform;
+            drone.localPosition = new Vector3(Mathf.Cos(i * Mathf.PI / 4f) * 1.2f, Mathf.Sin(i * Mathf.PI / 4f) * 1.2f, 0);
+            Transform ctrl = root.transform.Find("shotCtrl" + (i + 1).ToString("00"));
+            ctrl.parent = drone;
+            ctrl.localPosition = Vector3.zero;
+            ctrl.GetComponent<UbhShotCtrl>().m_loop = true;
+            w.WeaponTransforms[i] = drone;
+        }
+        AnimationClip clip = new AnimationClip { name = "wuqi003_xiaofeiji", length = 1f };
+        RuntimeAnimatorController controller = new RuntimeAnimatorController { animationClips = new[] { clip } };
+        controller.boolStates["m_active"] = clip;
+        w.m_animator = root.AddComponent<Animator>();
+        w.m_animator.runtimeAnimatorController = controller;
+        w.warningRange = WarningRange(root);
+    }
+
+    /// <summary>Weapon004's two beams, up and down the screen; each hits with a trigger named "WuQiBullet", as wide as the beam's x scale.</summary>
+    static void Lasers(GameObject root)
+    {
+        Weapon004 w = root.GetComponent<Weapon004>();
+        w.jiGuang = Beam("jiGuang", root.transform, 16f);
+        w.jiGuang1 = Beam("jiGuang1", root.transform, -16f);
+    }
+
+    static GameObject Beam(string name, Transform parent, float y)
+    {
+        GameObject beam = Obj(name, parent, typeof(SpriteRenderer));
+        GameObject hit = Obj(God.NAME_WUQI_BULLET, beam.transform);
+        hit.transform.localPosition = new Vector3(0, y, 0);
+        BoxCollider2D box = hit.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = new Vector2(1.5f, 32f);
+        return beam;
     }
 }

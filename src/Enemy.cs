@@ -31,7 +31,7 @@ public class Enemy : MonoBehaviour
     /// </summary>
     internal float recycleTime;
 
-    private float _speed = 3f;                  //基础移动速度（单位/秒）
+    private float _speed = 1.5f;                //基础移动速度（单位/秒）
     private float _speed_blackHole = 5f;        //被黑洞吸引的速度
     private float _speed_xueRuo = 0.5f;         //敌人速度削弱道具的倍率
     private float _speed_jiaSu = 1.5f;          //敌人加速道具的倍率
@@ -176,14 +176,13 @@ public class Enemy : MonoBehaviour
         _alive = false;
         Vector3 t_pos = transform.position;
         LevelManager.Instance.enemy_count_death++;
+        EffectManager.Instance.Play("ExplosionFireballBlue", t_pos);
+        AudioManager.Instance.Play("Sound_death");
+        DropGold(t_pos);
+        DropProp(t_pos);
         // 先分裂再回收，场上数量不会中途归零
         Split(t_pos);
         EnemyManager.Instance.Recycle(this);
-        // 掉落和表现放在计数、回收之后，出错也不会留下半死的敌人
-        DropGold(t_pos);
-        DropProp(t_pos);
-        EffectManager.Instance.Play("ExplosionFireballBlue", t_pos);
-        AudioManager.Instance.Play("Sound_death");
     }
 
     /// <summary>

@@ -1,7 +1,7 @@
 // Stand-in for Unity's rendering, animation, particle, audio and camera components. They keep their
-// values as plain state (nothing is drawn, animated or heard): Renderer, SpriteRenderer, MeshRenderer,
-// Animator (+ RuntimeAnimatorController, AnimationClip, AnimationEvent), ParticleSystem, AudioSource,
-// AudioClip, and an orthographic Camera on the Screen.
+// values as plain state (nothing is drawn, moved by animation or heard): Renderer, SpriteRenderer,
+// MeshRenderer, Animator (+ RuntimeAnimatorController, AnimationClip, AnimationEvent; a clip only times
+// its events), ParticleSystem, AudioSource, AudioClip, and an orthographic Camera on the Screen.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -41,17 +41,55 @@ namespace UnityEngine
     {
         /// <summary>The controller's clips (settable so the host can build controllers).</summary>
         public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+        /// <summary>The state a bool parameter leads to while it is set: its clip (the host builds these).</summary>
+        public Dictionary<string, AnimationClip> boolStates { get; } = new Dictionary<string, AnimationClip>();
     }
 
-    /// <summary>Stores parameters and the last state played; plays nothing.</summary>
+    /// <summary>
+    /// Stores parameters and the last state played. A bool turned on plays the clip the controller binds
+    /// to it once, on scaled time while enabled, sending each AnimationEvent's function to the object's
+    /// scripts as its time passes; turning the bool off leaves the clip.
+    /// </summary>
     public class Animator : Behaviour
     {
+        internal static readonly List<Animator> _playing = new List<Animator>();
         private readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
+        [System.NonSerialized] private AnimationClip _clip;
+        [System.NonSerialized] private string _clipBool;
+        [System.NonSerialized] private float _clipTime;
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public string currentState { get; private set; }
 
-        public void SetBool(string name, bool value) { _bools[name] = value; }
+        public void SetBool(string name, bool value)
+        {
+            bool was = GetBool(name);
+            _bools[name] = value;
+            AnimationClip clip = null;
+            if (value && !was && runtimeAnimatorController != null && runtimeAnimatorController.boolStates.TryGetValue(name, out clip))
+            {
+                _clip = clip; _clipBool = name; _clipTime = 0f;
+                if (!_playing.Contains(this)) _playing.Add(this);
+            }
+            else if (!value && name == _clipBool) _clip = null;
+        }
+
+        /// <summary>Advances the playing clips by the frame's scaled time (the engine's animation step).</summary>
+        internal static void StepAll()
+        {
+            foreach (Animator a in _playing.ToArray())
+            {
+                if (a._destroyed || a._clip == null) { _playing.Remove(a); continue; }
+                if (!a.isActiveAndEnabled) continue;
+                float from = a._clipTime;
+                a._clipTime += Time.deltaTime;
+                AnimationClip clip = a._clip;
+                if (a._clipTime >= clip.length) { a._clip = null; _playing.Remove(a); }
+                foreach (AnimationEvent e in clip.events)
+                    if ((e.time > from || (from == 0f && e.time <= 0f)) && e.time <= a._clipTime) a.gameObject.SendMessage(e.functionName);
+            }
+        }
+
         public bool GetBool(string name) { return _bools.TryGetValue(name, out bool v) && v; }
         public void SetTrigger(string name) { _bools[name] = true; }
         public void Play(string stateName) { currentState = stateName; }

@@ -39,6 +39,7 @@ namespace UnityEngine
             RunStarts();
             RunUpdates();
             Coroutines.ResumeAll();
+            Animator.StepAll();
             RunInvokes();
             TriggerWorld.Step();
             ProcessDestroyQueue();
@@ -248,6 +249,7 @@ namespace UnityEngine
             _roots.Clear();
             _behaviours.Clear();
             _cameras.Clear();
+            Animator._playing.Clear();
             _prefabs.Clear();
             _scenes.Clear();
             _invokes.Clear();

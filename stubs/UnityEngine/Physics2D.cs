@@ -121,6 +121,7 @@ namespace UnityEngine
 
         static bool Overlaps(Shape a, Shape b)
         {
+            if (Empty(a) || Empty(b)) return false;   // a collider scaled to nothing touches nothing
             if (a.Box && b.Box)
                 return Mathf.Abs(a.Center.x - b.Center.x) < a.Half.x + b.Half.x && Mathf.Abs(a.Center.y - b.Center.y) < a.Half.y + b.Half.y;
             if (!a.Box && !b.Box)
@@ -133,5 +134,7 @@ namespace UnityEngine
             float dy = circle.Center.y - Mathf.Clamp(circle.Center.y, box.Center.y - box.Half.y, box.Center.y + box.Half.y);
             return dx * dx + dy * dy < circle.Radius * circle.Radius;
         }
+
+        static bool Empty(Shape s) { return s.Box ? s.Half.x <= 0f || s.Half.y <= 0f : s.Radius <= 0f; }
     }
 }
