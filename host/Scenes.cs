@@ -48,6 +48,9 @@ public static class Scenes
         Fill.Shapes["View_over.text_timeMoney"] = go => UI("icon", go.transform, typeof(Image)); // GetChild(0)
         Fill.Shapes["ScorePromptMgr.scoreP_cache"] = go => go.AddComponent<TMPro.TextMeshPro>();
         Fill.Hidden.Add("ScorePromptMgr.scoreP_cache");                 // ScorePrompt.Set shows them
+        // The wheel's grey material marks the timer spin as cooling down (View_lottery compares it with the one of Awake).
+        Fill.Shapes["View_lottery.image_lottery"] = go => go.GetComponent<Image>().material = new Material { name = "grey" };
+        Fill.Shapes["View_teach.teachs"] = go => Txt("page", go.transform).text = go.name;   // which page shows
     }
 
     // ---- small builders ----
@@ -246,6 +249,8 @@ public static class Scenes
         Group(m, m.bt_wuQi.gameObject, "tag_up_wuQi", "redPoint_wuQi");
         Group(m, m.bt_lottery, "redPoint_lottery");
         Group(m, m.bt_money, "obj_yaMaXun_icon", "obj_money_icon");
+        Group(m, m.gameObject, "obj_yaMaXun_lock");
+        Group(m, m.obj_yaMaXun_lock, "text_tip_yamaxun");   // the lock's tip hides with it
         Group(m, m.btShare, "icon_share_money");
         // The plane panel: ship upgrades, and the cores (View_main_hexin).
         m.viewPlane = Panel("viewPlane", t, false);
