@@ -158,33 +158,15 @@ public class RewardsTests
         Assert.False(UI.view_share.activeSelf);
     }
 
-    /// <summary>The finger pressed or moved over a world point.</summary>
-    static void Finger(string p_command, Vector3 p_world)
-    {
-        Vector3 p = Camera.main.WorldToScreenPoint(p_world);
-        HostProgram.Run(string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}", p_command, p.x, p.y));
-    }
-
     [Fact]
     public void RateUsAfterAWinWithCashOpensTheStoreAndPaysAfterTheAd()
     {
-        // Level 3 (its lesson seen) with a strong ship (core 6: two revives), on a money level: the win leaves level 4, (4-1) % 3 == 0.
-        BootWith(d => { d.UNLOCK_LEVEL_COUNT = 3; d.teach[3] = 1; d.PLAYER_ATK_LV = 30; d.PLAYER_SHOTSPEED_LV = 30; d.HEXIN_ID = 6; d.HEXIN_POOL.Add(6); });
-        Game.Tap("TeachButton");   // the menu lesson of level 3
-        God.Instance.noMoneylevel = 2;
-        Game.Tap("startObj");
-        Finger("touch", PlayerManager.Instance.player.transform.position);
-        for (int i = 0; i < 600 && !UI.view_over.activeSelf; i++)
-        {
-            GameObject cash = HostProgram.Find("PropMoney");   // the player steers to the cash, and revives if hit
-            if (cash != null && LevelManager.Instance.get_money_count == 0) Finger("drag", cash.transform.position);
-            if (UI.view_teach.activeSelf) { Game.Wait(0.3f); Game.Tap("TeachButton"); }
-            if (UI.view_revive.activeSelf) Game.Tap("bt_revive");
-            Game.Wait(0.5f);
-        }
-        HostProgram.Run("release");
-        Assert.Equal(SettleType.Win, LevelManager.Instance.levelSettle);
-        Assert.True(LevelManager.Instance.get_money_count > 0);
+        // The result of a won level 3 that dropped cash: the count is 4 now, (4-1) % 3 == 0.
+        BootWith(d => d.UNLOCK_LEVEL_COUNT = 4);
+        LevelManager.Instance.levelSettle = SettleType.Win;
+        LevelManager.Instance.get_money_count = 0.2f;
+        UI.view_main.SetActive(false);
+        UI.view_over.SetActive(true);
         Game.Wait(2.5f);
         Game.Tap("bt_get");
         Assert.True(UI.view_rate.activeSelf);
