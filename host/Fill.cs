@@ -19,7 +19,7 @@ public static class Fill
         { "View_main.text_property_lv", 3 }, { "View_main.text_property_count", 3 },
         { "View_main.bt_property_up", 3 }, { "View_main.bg_tiao_wuqi", 3 },
         { "View_buffTimer.buffBar", Enum.GetValues(typeof(PropType)).Length },  // indexed by PropType
-        { "View_buffTimer.pos", 4 },
+        { "View_buffTimer.pos", 6 },                             // a slot per prop type a level drops (LevelManager.propTypePool)
         { "View_lottery.counts", 4 },                            // the four wheel rewards
         { "View_teach.teachs", 6 },                              // pages 0, 4 and 5 are used
         { "View_teach_bt.teach_bts", 7 },                        // steps 0..6

@@ -131,7 +131,7 @@ public class HeXinMgr : MonoBehaviour
     /// <returns></returns>
     public static float EnemySpeedAdd()
     {
-        if (GameDataManager.Instance.gameData.HEXIN_ID == 4 || GameDataManager.Instance.gameData.HEXIN_ID == 6)
+        if (GameDataManager.Instance.gameData.HEXIN_ID == 5 || GameDataManager.Instance.gameData.HEXIN_ID == 6)
         {
             return 0.7f;
         }

@@ -352,7 +352,7 @@ public class LevelManager : MonoBehaviour
         _enemyCreateTargetIndex += p_targetCreateCount;
         // If Count is below Number, the batch size is 0 and the first call jumps straight to the
         // full pool.
-        if (_enemyCreateTargetIndex >= _enemy_init_pool.Count || _enemyCreateTargetIndex + p_targetCreateCount >= _enemy_init_pool.Count)
+        if (p_targetCreateCount <= 0 || _enemyCreateTargetIndex >= _enemy_init_pool.Count || _enemyCreateTargetIndex + p_targetCreateCount >= _enemy_init_pool.Count)
         {
             _enemyCreateTargetIndex = _enemy_init_pool.Count;
             // The prompt marks the final wave and is told whether a boss is coming.

@@ -113,11 +113,11 @@ public class Player : MonoBehaviour
         if (PropManager.Instance.ContainProp(PropType.HuoLi_QiangHua) || PropManager.Instance.ContainProp(PropType.DianShiChengJin)
             || PropManager.Instance.ContainProp(PropType.ShotSpeed_FanBei))
         {
-            // Any of the three boost props doubles the interval, so the aura hits half as often.
-            // For example, shotSpeed 4 gives 0.25 s normally and 0.5 s boosted. A shotSpeed of
+            // Any of the three boost props halves the interval, so the aura hits twice as often.
+            // For example, shotSpeed 4 gives 0.25 s normally and 0.125 s boosted. A shotSpeed of
             // zero gives an infinite interval.
             _fireCd = 1f / config.shotSpeed;
-            _fireCd *= 2f;
+            _fireCd /= 2f;
             // The gear spins 1.8 times faster while boosted. For example, shotSpeed 4 gives 100
             // normally and 180 boosted.
             speed_gear = 25f * config.shotSpeed * 1.8f;

@@ -46,8 +46,8 @@ public class Prop : MonoBehaviour {
     }
     //回收
     public void Recycle_auto() { 
-        if (IsInvoking("Recycle")) {
-            CancelInvoke("Recycle");
+        if (IsInvoking("Recycle_auto")) {
+            CancelInvoke("Recycle_auto");
         }
         if (this.gameObject.activeSelf) {//如果道具处于激活状态
             StartCoroutine(RecycleAnimation());//播放道具闪烁的协程动画，表示道具要消失了
@@ -56,8 +56,8 @@ public class Prop : MonoBehaviour {
     }
     //回收
     public void Recycle() {
-        if (IsInvoking("Recycle")) {
-            CancelInvoke("Recycle");
+        if (IsInvoking("Recycle_auto")) {
+            CancelInvoke("Recycle_auto");
         }
         StopAllCoroutines();//关闭相关协程
         PropManager.Instance.Recycle(this);//将道具放到对象池

@@ -68,7 +68,7 @@ public class PropManager : MonoBehaviour
         // Walks backwards because Recycle removes each prop from _propCache during the loop.
         for (int i = _propCache.Count - 1; i >= 0; i--)
         {
-            Recycle(_propCache[i]);
+            _propCache[i].Recycle();
         }
         // Cancels pending end callbacks and zeroes the fire-rate multiplier after props are
         // pooled, so no scheduled effect ends after the clear.
@@ -135,6 +135,7 @@ public class PropManager : MonoBehaviour
         // effect.
         if (!_hasProp.Contains(p_type))
             _hasProp.Add(p_type);
+        View_buffTimer.Instance.AddBuff(p_type);
         switch (p_type)
         {
             case PropType.HuoLi_QiangHua:

@@ -60,11 +60,11 @@ public class QuadCycleWeapon : Weapon
         }
         else
         {
-            // Only controllers 01 and 02 are stopped here; 03 and 04 keep their running shot
-            // routines.
             StopAllCoroutines();
             shotCtrl01.StopShotRoutine();
             shotCtrl02.StopShotRoutine();
+            shotCtrl03.StopShotRoutine();
+            shotCtrl04.StopShotRoutine();
         }
     }
 

@@ -912,15 +912,13 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
 
 
         int state = 1;
-        // Both buttons are set to max state from the shot-speed level alone; the attack level is
-        // not checked against the table size.
         if (GameDataManager.Instance.gameData.PLAYER_SHOTSPEED_LV >= ConfigLoadManager.playerConfig.dict.Count)
         {
             state = 2;
         }
 
         // State 1 is a buyable upgrade and 2 marks the level cap, as passed to Button_upgrade.Set.
-        bt_atk_up.Set(state, new BigInteger(playerConfig_atk.atkPrice));
+        bt_atk_up.Set(GameDataManager.Instance.gameData.PLAYER_ATK_LV >= ConfigLoadManager.playerConfig.dict.Count ? 2 : 1, new BigInteger(playerConfig_atk.atkPrice));
 
         bt_shot_up.Set(state, new BigInteger(playerConfig_shot.shotPrice));
     }
@@ -1043,14 +1041,12 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
         GoldConfig gold_config = null;
         ConfigFuWuQi fuwuqi_config = null;
 
-        // state is set once and never reset inside the loop, so once one property hits its cap
-        // every later row is also shown as capped.
-        int state = 1;
 
 
 
         for (int i = 0; i < fuWuQiProperty.hasProperty.Length; i++)
         {
+            int state = 1;
 
             switch (fuWuQiProperty.hasProperty[i])
             {

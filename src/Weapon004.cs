@@ -25,15 +25,14 @@ public class Weapon004 : Weapon {
 
     public override void WuQiActive(bool p_active) {
         int lv = GameDataManager.Instance.gameData.FUWUQI_POOL[GameDataManager.Instance.gameData.FUWUQI_ID].PROPERTY_STRENGTH_LV;
-        // Level 24-31 keeps the previous shotCD, which is 2.5 by default or whatever the last
-        // activation set.
         _size = 1f;
         if (lv >= 32) {
             shotCD = 2.5f;
             _size = 1f;
         }
         else if (lv >= 24) {
-            _size = 3f;
+            shotCD = 3f;
+            _size = 0.8f;
         }
         else if (lv >= 16) {
             shotCD = 3.5f;

@@ -92,16 +92,15 @@ public class WuQiBullet006 : MonoBehaviour
     }
 
     /**
-     * 当物体进入触发器时发送此消息
+     * 当物体离开触发器时发送此消息2D
      */
-    private void OnTriggerEnter(Collider c)
+    private void OnTriggerExit2D(Collider2D c)
     {
         if (c.name.Contains("Enemy"))
         {
             Enemy eneScript = c.transform.GetComponentInParent<Enemy>();
             if (eneScript != null)
             {
-                // The 3D trigger only releases an enemy; only the 2D trigger catches one.
                 eneScript.blackHole = null;
                 this._enemys.Remove(eneScript);
             }
