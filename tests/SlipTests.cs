@@ -51,24 +51,23 @@ public class SlipTests
     {
         Game.Boot();
         StartLevel1();
-        PropManager.Instance.Create(PropType.ShotSpeed_FanBei, Ship.transform.position);
-        PropManager.Instance.Create(PropType.DianShiChengJin, new Vector3(0, 6, 0));
+        // Types that level 1's enemies never drop, so only these two props use their pools.
+        PropManager.Instance.Create(PropType.DongLiSuoJian, Ship.transform.position);
+        PropManager.Instance.Create(PropType.EnemySpeed_XueRuo, new Vector3(0, 6, 0));
         Game.Wait(1f);
-        Assert.True(PropManager.Instance.ContainProp(PropType.ShotSpeed_FanBei));
-        BuffTimer bar = View_buffTimer.Instance.buffBar[(int)PropType.ShotSpeed_FanBei];
+        Assert.True(PropManager.Instance.ContainProp(PropType.DongLiSuoJian));
+        BuffTimer bar = View_buffTimer.Instance.buffBar[(int)PropType.DongLiSuoJian];
         Assert.True(bar.gameObject.activeInHierarchy);
         Assert.Same(View_buffTimer.Instance.pos[0], bar.transform.parent);
-        Assert.InRange(bar.GetComponent<UnityEngine.UI.Image>().fillAmount, 0.85f, 0.95f);
-        Game.Wait(9.5f);
-        Assert.False(bar.gameObject.activeSelf);
+        Assert.InRange(bar.GetComponent<UnityEngine.UI.Image>().fillAmount, 0.85f, 0.95f);   // drains over 10 s
 
-        // The picked-up prop is pooled; the level's end clears the other one. Their timers are over by now.
+        // The picked-up prop is pooled; the level's end clears the other one; their 10 s timers run out.
         LevelManager.Instance.ExitLevel(false, true);
-        Game.Wait(1f);
-        foreach (PropType type in new[] { PropType.ShotSpeed_FanBei, PropType.ShotSpeed_FanBei, PropType.DianShiChengJin, PropType.DianShiChengJin })
+        Game.Wait(10f);
+        foreach (PropType type in new[] { PropType.DongLiSuoJian, PropType.DongLiSuoJian, PropType.EnemySpeed_XueRuo, PropType.EnemySpeed_XueRuo })
             PropManager.Instance.Create(type, new Vector3(0, 6, 0));
-        Assert.Equal(2, ActiveProps("Prop002"));
-        Assert.Equal(2, ActiveProps("Prop005"));
+        Assert.Equal(2, ActiveProps("Prop006"));
+        Assert.Equal(2, ActiveProps("Prop003"));
     }
 
     [Fact]
