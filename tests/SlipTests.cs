@@ -95,7 +95,8 @@ public class SlipTests
         GameDataManager.Instance.gameData.HEXIN_ID = 5;
         Enemy enemy = Enemy(new Vector3(-3, 5, 0), Vector3.right);
         Game.Wait(1f);
-        Assert.InRange(enemy.transform.position.x + 3, 2.0f, 2.2f);
+        // 1.5 units a second, times 0.7 under core 5
+        Assert.InRange(enemy.transform.position.x + 3, 1.0f, 1.1f);
     }
 
     [Fact]
