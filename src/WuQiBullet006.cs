@@ -92,7 +92,7 @@ public class WuQiBullet006 : MonoBehaviour
     }
 
     /**
-     * 当物体离开触发器时发送此消息2D
+     * 当物体离开2D触发器时发送此消息
      */
     private void OnTriggerExit2D(Collider2D c)
     {
