@@ -27,7 +27,7 @@ public class Enemy : MonoBehaviour
     public EnemyType type;
 
     /// <summary>
-    /// 回收进对象池的时间（EnemyManager 的时钟）
+    /// 回收进对象池的时间（Time.time）
     /// </summary>
     internal float recycleTime;
 
@@ -51,21 +51,17 @@ public class Enemy : MonoBehaviour
                 break;
             }
         }
-        if (_body == null)
-            _body = transform;
         Trigger2DEventListener.Get(_body.gameObject).mTriggerEnter += BodyTriggerEnter;
     }
 
     private void OnEnable()
     {
-        if (PropManager.Instance != null)
-            PropManager.Instance.event_prop_direnBianDa += RefreshScale;
+        PropManager.Instance.event_prop_direnBianDa += RefreshScale;
     }
 
     private void OnDisable()
     {
-        if (PropManager.Instance != null)
-            PropManager.Instance.event_prop_direnBianDa -= RefreshScale;
+        PropManager.Instance.event_prop_direnBianDa -= RefreshScale;
     }
 
     /// <summary>
@@ -101,7 +97,7 @@ public class Enemy : MonoBehaviour
     private void RefreshScale()
     {
         float t_scale = 0.5f + 0.25f * bigLv;
-        if (PropManager.Instance != null && PropManager.Instance.ContainProp(PropType.EnemyBodyx2))
+        if (PropManager.Instance.ContainProp(PropType.EnemyBodyx2))
             t_scale *= 2f;
         transform.localScale = Vector3.one * t_scale;
     }
@@ -190,8 +186,6 @@ public class Enemy : MonoBehaviour
     /// </summary>
     private void DropGold(Vector3 p_pos)
     {
-        if (GoldAnimation.Instance == null || LevelManager.Instance.cache_goldConfig == null)
-            return;
         BigInteger t_gold = new BigInteger(LevelManager.Instance.cache_goldConfig.glod_value);
         t_gold = t_gold + t_gold * HeXinMgr.GoldAdd() / 10;
         GoldAnimation.Instance.CreateGold(p_pos, t_gold);
@@ -203,7 +197,7 @@ public class Enemy : MonoBehaviour
     private void DropProp(Vector3 p_pos)
     {
         LevelConfig t_config = LevelManager.Instance.levelConfig;
-        if (t_config == null || Random.Range(0, 100) >= t_config.Probability)
+        if (Random.Range(0, 100) >= t_config.Probability)
             return;
         if (God.Instance.isMoneyLevel && !LevelManager.Instance.money_create)
         {

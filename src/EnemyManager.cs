@@ -14,8 +14,6 @@ public class EnemyManager : MonoBehaviour
     /// 敌人预制体在 Resources 下的目录，文件名为 EnemyType 的名字（Enemy01 ... Enemy12）
     /// </summary>
     private string _enemyPath = "Enemy/";
-    private GameObject _tempEnemyObject;
-    private Enemy _tempEnemy;
 
     /// <summary>
     /// 场上存活的敌人（含分裂出的小怪）
@@ -33,19 +31,10 @@ public class EnemyManager : MonoBehaviour
     /// 回收后至少过这么多秒才再次取用
     /// </summary>
     private float _reuseDelay = 2f;
-    /// <summary>
-    /// 自己的时钟（受 timeScale 影响），用来判断回收了多久
-    /// </summary>
-    private float _time;
 
     private void Awake()
     {
         _instance = this;
-    }
-
-    private void Update()
-    {
-        _time += Time.deltaTime;
     }
 
     /// <summary>
@@ -58,30 +47,27 @@ public class EnemyManager : MonoBehaviour
     /// <param name="p_dir">移动方向</param>
     public Enemy Create(EnemyType p_type, Vector3 p_pos, int p_bigLv, BigInteger p_hp, Vector3 p_dir)
     {
-        _tempEnemy = null;
+        Enemy t_enemy = null;
         if (_enemyPool.ContainsKey(p_type))
         {
             // 只复用回收已久的敌人：光环、黑洞、无人机要在下一次结算时先看到它已死亡（hp <= 0）并移除
             for (int i = 0; i < _enemyPool[p_type].Count; i++)
             {
-                if (_time - _enemyPool[p_type][i].recycleTime >= _reuseDelay)
+                if (Time.time - _enemyPool[p_type][i].recycleTime >= _reuseDelay)
                 {
-                    _tempEnemy = _enemyPool[p_type][i];
+                    t_enemy = _enemyPool[p_type][i];
                     _enemyPool[p_type].RemoveAt(i);
                     break;
                 }
             }
         }
-        if (_tempEnemy == null)
+        if (t_enemy == null)
         {
-            _tempEnemyObject = Instantiate(Resources.Load(_enemyPath + p_type.ToString())) as GameObject;
-            _tempEnemyObject.name = p_type.ToString();
-            _tempEnemyObject.transform.parent = transform;
-            _tempEnemy = _tempEnemyObject.GetComponent<Enemy>();
-            _tempEnemyObject = null;
+            GameObject t_object = Instantiate(Resources.Load(_enemyPath + p_type.ToString())) as GameObject;
+            t_object.name = p_type.ToString();
+            t_object.transform.parent = transform;
+            t_enemy = t_object.GetComponent<Enemy>();
         }
-        Enemy t_enemy = _tempEnemy;
-        _tempEnemy = null;
 
         t_enemy.transform.position = p_pos;
         _enemyCache.Add(t_enemy);
@@ -96,10 +82,8 @@ public class EnemyManager : MonoBehaviour
     /// </summary>
     public void Recycle(Enemy p_enemy)
     {
-        if (!_enemyCache.Contains(p_enemy))
-            return;
         PutInPool(p_enemy);
-        if (_enemyCache.Count <= 0 && LevelManager.Instance != null)
+        if (_enemyCache.Count <= 0)
         {
             LevelManager.Instance.CheckAllEnemyDeath();
         }
@@ -122,7 +106,7 @@ public class EnemyManager : MonoBehaviour
         _enemyCache.Remove(p_enemy);
         // 离场的敌人血量记为 <= 0，仍引用它的脚本（光环、黑洞、无人机）据此把它移除
         p_enemy.Release();
-        p_enemy.recycleTime = _time;
+        p_enemy.recycleTime = Time.time;
         p_enemy.gameObject.SetActive(false);
         if (!_enemyPool.ContainsKey(p_enemy.type))
         {

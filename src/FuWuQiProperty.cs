@@ -37,7 +37,6 @@ public class FuWuQiProperty
     /// </summary>
     public FuWuQiProperty()
     {
-        hasProperty = new int[0];
     }
 
     public FuWuQiProperty(int p_type, int[] p_hasProperty)

@@ -44,7 +44,6 @@ public class GameDataManager : MonoBehaviour
 
     private void Load()
     {
-        gameData = null;
         if (PlayerPrefs.HasKey(KEY_GAME_DATA))
         {
             gameData = JsonMapper.ToObject<GameData>(PlayerPrefs.GetString(KEY_GAME_DATA));

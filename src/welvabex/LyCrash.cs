@@ -10,14 +10,7 @@ namespace welvabex {
         /// </summary>
         const int CATEGORY_CSHARP = 4;
 
-        static bool s_inited = false;
-
         public static void init() {
-            // 重复初始化不重复挂接
-            if (s_inited) {
-                return;
-            }
-            s_inited = true;
             AppDomain.CurrentDomain.UnhandledException += s_OnUnhandledException;
         }
 
