@@ -8,20 +8,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType
-    {
-        easeInQuad, easeOutQuad, easeInOutQuad,
-        easeInCubic, easeOutCubic, easeInOutCubic,
-        easeInQuart, easeOutQuart, easeInOutQuart,
-        easeInQuint, easeOutQuint, easeInOutQuint,
-        easeInSine, easeOutSine, easeInOutSine,
-        easeInExpo, easeOutExpo, easeInOutExpo,
-        easeInCirc, easeOutCirc, easeInOutCirc,
-        linear, spring,
-        easeInBounce, easeOutBounce, easeInOutBounce,
-        easeInBack, easeOutBack, easeInOutBack,
-        easeInElastic, easeOutElastic, easeInOutElastic
-    }
+    public enum EaseType { easeOutQuint, easeOutExpo, linear, easeOutBounce, easeInBack }
 
     private enum Kind { Move, Scale, Rotate, Value, Shake }
 
@@ -37,12 +24,12 @@ public class iTween : MonoBehaviour
 
     // ---- entry points ----
 
-    /// <summary>A Hashtable from key/value pairs, keys lower-cased and numbers turned into floats.</summary>
+    /// <summary>A Hashtable from key/value pairs.</summary>
     public static Hashtable Hash(params object[] args)
     {
         Hashtable table = new Hashtable();
         for (int i = 0; i + 1 < args.Length; i += 2) table[args[i]] = args[i + 1];
-        return Clean(table);
+        return table;
     }
 
     public static void MoveTo(GameObject target, Hashtable args) { Launch(target, Kind.Move, args); }
@@ -191,12 +178,12 @@ public class iTween : MonoBehaviour
         if (string.IsNullOrEmpty(method)) return;
         GameObject target = _args[key + "target"] as GameObject;
         if (target == null) target = self;
-        if (target == null) return;
         target.SendMessage(method, value);
     }
 
     // ---- arguments ----
 
+    /// <summary>The arguments with keys lower-cased and numbers turned into floats.</summary>
     private static Hashtable Clean(Hashtable args)
     {
         Hashtable clean = new Hashtable();
@@ -225,10 +212,7 @@ public class iTween : MonoBehaviour
 
     private static EaseType ReadEase(object value)
     {
-        if (value is EaseType ease) return ease;
-        EaseType parsed;
-        if (value is string name && Enum.TryParse(name, true, out parsed)) return parsed;
-        return EaseType.easeOutExpo;
+        return value is EaseType ease ? ease : EaseType.easeOutExpo;
     }
 
     // ---- easing ----
@@ -238,43 +222,15 @@ public class iTween : MonoBehaviour
         switch (ease)
         {
             case EaseType.linear: return t;
-            case EaseType.spring: return Out(Back, t);
-            case EaseType.easeInQuad: return t * t;
-            case EaseType.easeOutQuad: return Out(x => x * x, t);
-            case EaseType.easeInOutQuad: return InOut(x => x * x, t);
-            case EaseType.easeInCubic: return t * t * t;
-            case EaseType.easeOutCubic: return Out(x => x * x * x, t);
-            case EaseType.easeInOutCubic: return InOut(x => x * x * x, t);
-            case EaseType.easeInQuart: return t * t * t * t;
-            case EaseType.easeOutQuart: return Out(x => x * x * x * x, t);
-            case EaseType.easeInOutQuart: return InOut(x => x * x * x * x, t);
-            case EaseType.easeInQuint: return t * t * t * t * t;
             case EaseType.easeOutQuint: return Out(x => x * x * x * x * x, t);
-            case EaseType.easeInOutQuint: return InOut(x => x * x * x * x * x, t);
-            case EaseType.easeInSine: return Sine(t);
-            case EaseType.easeOutSine: return Out(Sine, t);
-            case EaseType.easeInOutSine: return InOut(Sine, t);
-            case EaseType.easeInExpo: return Expo(t);
-            case EaseType.easeOutExpo: return Out(Expo, t);
-            case EaseType.easeInOutExpo: return InOut(Expo, t);
-            case EaseType.easeInCirc: return Circ(t);
-            case EaseType.easeOutCirc: return Out(Circ, t);
-            case EaseType.easeInOutCirc: return InOut(Circ, t);
-            case EaseType.easeInBounce: return 1f - BounceOut(1f - t);
             case EaseType.easeOutBounce: return BounceOut(t);
-            case EaseType.easeInOutBounce: return t < 0.5f ? (1f - BounceOut(1f - 2f * t)) / 2f : (1f + BounceOut(2f * t - 1f)) / 2f;
-            // Elastic curves are played as the nearest overshooting curve, back.
-            case EaseType.easeInBack: case EaseType.easeInElastic: return Back(t);
-            case EaseType.easeOutBack: case EaseType.easeOutElastic: return Out(Back, t);
-            default: return InOut(Back, t);
+            case EaseType.easeInBack: return Back(t);
+            default: return Out(Expo, t);
         }
     }
 
     private static float Out(Func<float, float> easeIn, float t) { return 1f - easeIn(1f - t); }
-    private static float InOut(Func<float, float> easeIn, float t) { return t < 0.5f ? easeIn(2f * t) / 2f : 1f - easeIn(2f - 2f * t) / 2f; }
-    private static float Sine(float t) { return 1f - MathF.Cos(t * MathF.PI / 2f); }
     private static float Expo(float t) { return t <= 0f ? 0f : MathF.Pow(2f, 10f * t - 10f); }
-    private static float Circ(float t) { return 1f - MathF.Sqrt(1f - t * t); }
     private static float Back(float t) { const float s = 1.70158f; return t * t * ((s + 1f) * t - s); }
 
     private static float BounceOut(float t)

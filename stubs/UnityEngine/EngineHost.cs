@@ -152,12 +152,6 @@ namespace UnityEngine
         internal static void AddRoot(GameObject g) { _roots.Add(g); }
         internal static void RemoveRoot(GameObject g) { _roots.Remove(g); }
 
-        internal static void MoveRoot(GameObject g, int index)
-        {
-            if (!_roots.Remove(g)) return;
-            _roots.Insert(Mathf.Clamp(index, 0, _roots.Count), g);
-        }
-
         /// <summary>All live scene objects (roots and descendants, active or not) in hierarchy order; no prefab assets.</summary>
         public static IEnumerable<GameObject> SceneObjects()
         {

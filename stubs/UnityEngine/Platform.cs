@@ -12,21 +12,17 @@ namespace UnityEngine
     {
         internal const double Epsilon = 1e-5;
         internal static double _time, _unscaledTime;
-        static float _deltaTime, _unscaledDeltaTime, _timeScale = 1f;
+        static float _deltaTime, _timeScale = 1f;
         static int _frameCount;
 
         public static float deltaTime { get { return _deltaTime; } }
-        public static float unscaledDeltaTime { get { return _unscaledDeltaTime; } }
         public static float time { get { return (float)_time; } }
-        public static float unscaledTime { get { return (float)_unscaledTime; } }
-        public static float realtimeSinceStartup { get { return (float)_unscaledTime; } }
         public static int frameCount { get { return _frameCount; } }
         public static float timeScale { get { return _timeScale; } set { _timeScale = value < 0f ? 0f : value; } }
 
         internal static void Advance(float dt)
         {
             _frameCount++;
-            _unscaledDeltaTime = dt;
             _deltaTime = dt * _timeScale;
             _time += _deltaTime;
             _unscaledTime += dt;
@@ -35,7 +31,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             _time = _unscaledTime = 0;
-            _deltaTime = _unscaledDeltaTime = 0f;
+            _deltaTime = 0f;
             _timeScale = 1f;
             _frameCount = 0;
         }
@@ -63,7 +59,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return button == 0 && (_held || _downEdge); }
         public static bool GetMouseButtonUp(int button) { return button == 0 && _upEdge; }
         public static bool GetKeyDown(KeyCode key) { return _keysDown.Contains(key); }
-        public static bool GetKey(KeyCode key) { return _keysDown.Contains(key); }
 
         /// <summary>"Horizontal" / "Vertical" from the arrow and WASD keys pressed this frame; 0 otherwise.</summary>
         public static float GetAxisRaw(string axisName)
@@ -76,8 +71,8 @@ namespace UnityEngine
         static float Axis(KeyCode pos1, KeyCode pos2, KeyCode neg1, KeyCode neg2)
         {
             float v = 0f;
-            if (GetKey(pos1) || GetKey(pos2)) v += 1f;
-            if (GetKey(neg1) || GetKey(neg2)) v -= 1f;
+            if (_keysDown.Contains(pos1) || _keysDown.Contains(pos2)) v += 1f;
+            if (_keysDown.Contains(neg1) || _keysDown.Contains(neg2)) v -= 1f;
             return v;
         }
 
@@ -120,21 +115,9 @@ namespace UnityEngine
         public static int height { get { return 1920; } }
     }
 
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17,
-    }
+    public enum RuntimePlatform { Android = 11 }
 
-    public enum SystemLanguage
-    {
-        Afrikaans = 0, Arabic = 1, Basque = 2, Belarusian = 3, Bulgarian = 4, Catalan = 5, Chinese = 6, Czech = 7,
-        Danish = 8, Dutch = 9, English = 10, Estonian = 11, Faroese = 12, Finnish = 13, French = 14, German = 15,
-        Greek = 16, Hebrew = 17, Hungarian = 18, Icelandic = 19, Indonesian = 20, Italian = 21, Japanese = 22,
-        Korean = 23, Latvian = 24, Lithuanian = 25, Norwegian = 26, Polish = 27, Portuguese = 28, Romanian = 29,
-        Russian = 30, SerboCroatian = 31, Slovak = 32, Slovenian = 33, Spanish = 34, Swedish = 35, Thai = 36,
-        Turkish = 37, Ukrainian = 38, Vietnamese = 39, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42,
-    }
+    public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41 }
 
     public static class Application
     {
@@ -160,7 +143,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Error.WriteLine(Text(message)); }
-        public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + Text(message)); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + Text(message)); }
 
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }
@@ -214,14 +196,11 @@ namespace UnityEngine
             }
         }
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
+        public static int GetInt(string key) { return Values.TryGetValue(key, out object v) && v is int i ? i : 0; }
+        public static string GetString(string key) { return Values.TryGetValue(key, out object v) && v is string s ? s : ""; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void SetInt(string key, int value) { Values[key] = value; Write(); }
         public static void SetString(string key, string value) { Values[key] = value ?? ""; Write(); }
-        public static void DeleteAll() { Values.Clear(); Write(); }
         public static void Save() { Write(); }
 
         /// <summary>Drops the cached values so the next access reads the file again.</summary>

@@ -67,21 +67,6 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }
 
-        public int GetSiblingIndex() { return _parent != null ? _parent._children.IndexOf(this) : EngineHost._roots.IndexOf(gameObject); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (_parent == null)
-            {
-                EngineHost.MoveRoot(gameObject, index);
-                return;
-            }
-            List<Transform> list = _parent._children;
-            list.Remove(this);
-            list.Insert(Mathf.Clamp(index, 0, list.Count), this);
-        }
-
         public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
         public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
         public Vector3 localEulerAngles { get { return Normalize(_localEuler); } set { _localEuler = value; } }
@@ -108,9 +93,6 @@ namespace UnityEngine
                 return s;
             }
         }
-
-        public Vector3 up { get { return RotateZ(Vector3.up, WorldEulerRaw().z); } }
-        public Vector3 right { get { return RotateZ(Vector3.right, WorldEulerRaw().z); } }
 
         public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 
