@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
     }
 
@@ -16,7 +15,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
     }
 
     public class MeshRenderer : Renderer { }
@@ -46,7 +44,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Stores parameters and the last state played. A bool turned on plays the clip the controller binds
+    /// Stores bool parameters (Play changes nothing: no state is shown). A bool turned on plays the clip the controller binds
     /// to it once, on scaled time while enabled, sending each AnimationEvent's function to the object's
     /// scripts as its time passes; turning the bool off leaves the clip.
     /// </summary>
@@ -59,7 +57,6 @@ namespace UnityEngine
         [System.NonSerialized] private float _clipTime;
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public string currentState { get; private set; }
 
         public void SetBool(string name, bool value)
         {
@@ -91,8 +88,7 @@ namespace UnityEngine
         }
 
         public bool GetBool(string name) { return _bools.TryGetValue(name, out bool v) && v; }
-        public void SetTrigger(string name) { _bools[name] = true; }
-        public void Play(string stateName) { currentState = stateName; }
+        public void Play(string stateName) { }
     }
 
     public class ParticleSystem : Component
@@ -142,19 +138,11 @@ namespace UnityEngine
     /// <summary>Orthographic camera; world/screen conversions use its transform position and the Screen size.</summary>
     public class Camera : Behaviour
     {
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 16f;
         public float aspect { get { return Screen.width / (float)Screen.height; } }
 
         /// <summary>The first active, enabled camera in the scene.</summary>
-        public static Camera main
-        {
-            get
-            {
-                foreach (Camera c in EngineHost._cameras) if (!c._destroyed) return c;
-                return null;
-            }
-        }
+        public static Camera main { get { return EngineHost._cameras.Count > 0 ? EngineHost._cameras[0] : null; } }
 
         internal override void EngineEnable() { EngineHost._cameras.Add(this); }
         internal override void EngineDisable() { EngineHost._cameras.Remove(this); }
@@ -169,14 +157,6 @@ namespace UnityEngine
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
             return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 p = transform.position;
-            float vx = (position.x - p.x) / (2f * orthographicSize * aspect) + 0.5f;
-            float vy = (position.y - p.y) / (2f * orthographicSize) + 0.5f;
-            return new Vector3(vx * Screen.width, vy * Screen.height, position.z - p.z);
         }
     }
 }

@@ -182,16 +182,11 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action build) { _scenes[name] = build; }
 
-        /// <summary>Loads a scene at once: destroys the scene objects not kept by DontDestroyOnLoad, then runs its builder.</summary>
-        public static void LoadScene(string name)
+        /// <summary>Loads a registered scene at once: destroys the scene objects not kept by DontDestroyOnLoad, then runs its builder.</summary>
+        static void LoadScene(string name)
         {
-            if (!_scenes.TryGetValue(name, out Action build))
-            {
-                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been registered.");
-                return;
-            }
             foreach (GameObject root in _roots.ToArray()) if (!root._dontDestroy) Lifecycle.DestroyGameObject(root);
-            build();
+            _scenes[name]();
         }
 
         internal static AsyncOperation BeginSceneLoad(string name)
@@ -238,7 +233,7 @@ namespace UnityEngine
             {
                 List<GameObject> all = new List<GameObject>();
                 Lifecycle.CollectAll(prefab, all);
-                foreach (GameObject g in all) { g._destroyed = true; foreach (Component c in g._components) c._destroyed = true; }
+                Lifecycle.MarkDestroyed(all);
             }
             _roots.Clear();
             _behaviours.Clear();
@@ -279,7 +274,7 @@ namespace UnityEngine
         {
             if (b._destroyed) return;
             if (!b._awakeCalled) { b._awakeCalled = true; b.EngineAwake(); }
-            if (b._behaviourEnabled && !b._enableCalled && !b._destroyed && b.gameObject.activeInHierarchy)
+            if (b._behaviourEnabled && !b._enableCalled && b.gameObject.activeInHierarchy)
             {
                 b._enableCalled = true;
                 b.EngineEnable();
@@ -333,10 +328,22 @@ namespace UnityEngine
         static void SleepAll(GameObject g)
         {
             foreach (Component c in g._components.ToArray())
+                if (c is Behaviour b) SleepAndStop(b);
+        }
+
+        /// <summary>OnDisable, and the behaviour's coroutines stop.</summary>
+        static void SleepAndStop(Behaviour b)
+        {
+            Sleep(b);
+            if (b is MonoBehaviour m) m.StopAllCoroutines();
+        }
+
+        public static void MarkDestroyed(List<GameObject> all)
+        {
+            foreach (GameObject g in all)
             {
-                if (!(c is Behaviour b)) continue;
-                Sleep(b);
-                if (b is MonoBehaviour m) m.StopAllCoroutines();
+                g._destroyed = true;
+                foreach (Component c in g._components) c._destroyed = true;
             }
         }
 
@@ -351,19 +358,14 @@ namespace UnityEngine
                     if (c is Behaviour b && b._awakeCalled && !b._destroyed) b.EngineDestroy();
             Transform t = root._transform;
             if (t._parent != null) t._parent._children.Remove(t); else EngineHost.RemoveRoot(root);
-            foreach (GameObject g in all)
-            {
-                g._destroyed = true;
-                foreach (Component c in g._components) c._destroyed = true;
-            }
+            MarkDestroyed(all);
         }
 
         public static void DestroyComponent(Component c)
         {
             if (c is Behaviour b)
             {
-                Sleep(b);
-                if (b is MonoBehaviour m) m.StopAllCoroutines();
+                SleepAndStop(b);
                 if (b._awakeCalled) b.EngineDestroy();
             }
             c._gameObject._components.Remove(c);
