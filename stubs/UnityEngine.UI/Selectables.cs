@@ -66,14 +66,13 @@ namespace UnityEngine.UI
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (!IsClickable()) return;
-            if (_isOn && _group != null && !_group.allowSwitchOff) return;
+            if (_isOn && _group != null) return;
             isOn = !_isOn;
         }
     }
 
     public class ToggleGroup : MonoBehaviour
     {
-        public bool allowSwitchOff { get; set; }
         private readonly List<Toggle> _toggles = new List<Toggle>();
 
         internal void RegisterToggle(Toggle toggle) { if (!_toggles.Contains(toggle)) _toggles.Add(toggle); }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's coroutine types: YieldInstruction, Coroutine, WaitForSeconds (scaled time),
 // WaitForSecondsRealtime (unscaled), CustomYieldInstruction, WaitUntil, AsyncOperation and WWW (which
-// fails at once here: no network), plus the scheduler that runs coroutines after Update each frame.
+// is done at once here with a blank texture: no network), plus the scheduler that runs coroutines after Update each frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -57,29 +57,20 @@ namespace UnityEngine
         public bool allowSceneActivation { get; set; } = true;
     }
 
-    /// <summary>A web request that fails at once (there is no network here): done, with an error and a blank texture.</summary>
-    public class WWW : CustomYieldInstruction, IDisposable
+    /// <summary>A web request that ends at once (there is no network here): done, with a blank texture.</summary>
+    public class WWW : CustomYieldInstruction
     {
-        public WWW(string url)
-        {
-            this.url = url;
-            error = "Cannot connect to destination host";
-            texture = new Texture2D(8, 8);
-        }
+        public WWW(string url) { texture = new Texture2D(8, 8); }
 
-        public string url { get; private set; }
-        public string error { get; private set; }
         public Texture2D texture { get; private set; }
         public bool isDone { get { return true; } }
         public override bool keepWaiting { get { return false; } }
-        public void Dispose() { }
     }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour _owner;
         internal IEnumerator _routine;
-        internal string _method;
         internal readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
         internal object _wait;
         internal double _resumeAt;
@@ -93,7 +84,7 @@ namespace UnityEngine
     {
         internal static readonly List<Coroutine> _all = new List<Coroutine>();
 
-        public static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string method)
+        public static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) { Debug.LogError("StartCoroutine: routine is null"); return null; }
             if (!owner.gameObject.activeInHierarchy)
@@ -101,7 +92,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { _owner = owner, _routine = routine, _method = method };
+            Coroutine co = new Coroutine { _owner = owner, _routine = routine };
             co._stack.Push(routine);
             owner._runningCoroutines.Add(co);
             _all.Add(co);

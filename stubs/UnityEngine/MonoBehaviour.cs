@@ -62,18 +62,7 @@ namespace UnityEngine
 
         public static void print(object message) { Debug.Log(message); }
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine, null); }
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            MethodInfo m = MessageTable.Find(GetType(), methodName, null);
-            if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            return Coroutines.Start(this, (IEnumerator)m.Invoke(this, null), methodName);
-        }
+        public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine); }
 
         public void StopCoroutine(Coroutine routine)
         {
@@ -86,11 +75,9 @@ namespace UnityEngine
             foreach (Coroutine c in _runningCoroutines.ToArray()) if (ReferenceEquals(c._routine, routine)) Coroutines.Stop(c);
         }
 
-        /// <summary>Stops the coroutines started by StartCoroutine(string) with that method name.</summary>
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in _runningCoroutines.ToArray()) if (c._method == methodName) Coroutines.Stop(c);
-        }
+        /// <summary>Stops the coroutines started by StartCoroutine(string) with that method name: none here, as
+        /// nothing starts one by name (a coroutine started from an IEnumerator is not stopped by its name).</summary>
+        public void StopCoroutine(string methodName) { }
 
         public void StopAllCoroutines()
         {

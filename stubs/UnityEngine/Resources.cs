@@ -12,7 +12,6 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> _cache = new Dictionary<string, Object>();
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
         /// <summary>
         /// In order: a prefab registered at path; a text asset Resources/path.json or .txt; for a Sprite a blank sprite,
@@ -51,7 +50,6 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; private set; }
         public override string ToString() { return text; }
@@ -65,25 +63,17 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public Texture2D() : this(8, 8) { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-
-        /// <summary>A blank sprite over the texture (nothing is drawn).</summary>
+        /// <summary>A blank sprite named after the texture (nothing is drawn).</summary>
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, name = texture != null ? texture.name : "" };
+            return new Sprite { name = texture != null ? texture.name : "" };
         }
     }
 
-    public class Material : Object
-    {
-        public Material() { }
-        public Material(Material source) { if (source != null) name = source.name; }
-    }
+    public class Material : Object { }
 }
