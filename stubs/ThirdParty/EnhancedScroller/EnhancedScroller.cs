@@ -1,5 +1,5 @@
 // Stand-in for the EnhancedScroller package's EnhancedScroller: builds one cell view per data item through
-// its delegate and keeps them under its container; no scrolling, recycling or layout.
+// its delegate and keeps them as its children; no scrolling, recycling or layout.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,17 +8,7 @@ namespace EnhancedUI.EnhancedScroller
 {
     public class EnhancedScroller : MonoBehaviour
     {
-        public enum TweenType
-        {
-            immediate,
-            linear,
-            easeInQuad,
-            easeOutQuad,
-            easeInOutQuad,
-            easeInSine,
-            easeOutSine,
-            easeInOutSine
-        }
+        public enum TweenType { immediate, easeOutSine }
 
         public IEnhancedScrollerDelegate Delegate { get; set; }
         private readonly List<EnhancedScrollerCellView> _cells = new List<EnhancedScrollerCellView>();
@@ -35,16 +25,13 @@ namespace EnhancedUI.EnhancedScroller
             }
             _cells.Clear();
             if (Delegate == null) return;
-            Transform container = transform.Find("Container");
-            if (container == null) container = transform;
             int count = Delegate.GetNumberOfCells(this);
             for (int i = 0; i < count; i++)
             {
                 EnhancedScrollerCellView cell = Delegate.GetCellView(this, i, i);
                 if (cell == null) continue;
                 cell.dataIndex = i;
-                cell.cellIndex = i;
-                cell.transform.parent = container;
+                cell.transform.parent = transform;
                 cell.gameObject.SetActive(true);
                 _cells.Add(cell);
             }

@@ -5,10 +5,6 @@ namespace EnhancedUI.EnhancedScroller
 {
     public class EnhancedScrollerCellView : MonoBehaviour
     {
-        public string cellIdentifier;
-        public int cellIndex;
         public int dataIndex;
-
-        public virtual void RefreshCellView() { }
     }
 }
