@@ -31,12 +31,11 @@ public class UbhObjectPool : UbhSingletonMonoBehavior<UbhObjectPool>
         return bullet;
     }
 
-    /// <summary>Stops the bullet and returns it to the pool inactive, or destroys it.</summary>
+    /// <summary>Stops the bullet and returns it to the pool inactive (src never asks to destroy it).</summary>
     public void ReleaseBullet(UbhBullet bullet, bool destroy = false)
     {
         if (bullet == null) return;
         bullet.Stop();
-        if (destroy) Destroy(bullet.gameObject);
-        else bullet.gameObject.SetActive(false);
+        bullet.gameObject.SetActive(false);
     }
 }

@@ -18,11 +18,11 @@ public class UbhShotCtrl : MonoBehaviour
     private Coroutine _routine;
 
     /// <summary>Starts the shot routine, replacing one already running on this controller.</summary>
-    public void StartShotRoutine(float startDelay = 0f)
+    public void StartShotRoutine()
     {
         StopShotRoutine();
         if (m_shotList == null || m_shotList.Count == 0) return;
-        _routine = StartCoroutine(ShotRoutine(startDelay));
+        _routine = StartCoroutine(ShotRoutine());
     }
 
     public void StopShotRoutine()
@@ -31,9 +31,8 @@ public class UbhShotCtrl : MonoBehaviour
         _routine = null;
     }
 
-    private IEnumerator ShotRoutine(float startDelay)
+    private IEnumerator ShotRoutine()
     {
-        if (startDelay > 0f) yield return new WaitForSeconds(startDelay);
         do
         {
             bool waited = false;

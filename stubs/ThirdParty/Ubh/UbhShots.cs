@@ -8,23 +8,16 @@ public class UbhBaseShot : MonoBehaviour
     public GameObject m_bulletPrefab;
     public int m_bulletNum = 1;
     public float m_bulletSpeed = 10f;
-    /// <summary>Total fan in degrees the bullets are spread over evenly; 0 fires them all straight ahead.</summary>
-    public float m_spreadAngle = 0f;
     /// <summary>Project addition: the localScale given to every bullet this shot fires.</summary>
     public Vector3 bulletSize = Vector3.one;
 
+    /// <summary>Fires m_bulletNum bullets straight along the shot's z rotation, homing on HomingTarget() if any.</summary>
     public virtual void Shot()
     {
-        for (int i = 0; i < m_bulletNum; i++) FireBullet(SpreadAngle(i), null, 0f);
+        for (int i = 0; i < m_bulletNum; i++) FireBullet(transform.eulerAngles.z, HomingTarget(), 0f);
     }
 
-    /// <summary>The angle of bullet i of m_bulletNum, spread over m_spreadAngle around the shot's z rotation.</summary>
-    protected float SpreadAngle(int i)
-    {
-        float center = transform.eulerAngles.z;
-        if (m_spreadAngle <= 0f || m_bulletNum <= 1) return center;
-        return center - m_spreadAngle / 2f + m_spreadAngle * i / (m_bulletNum - 1);
-    }
+    protected virtual Transform HomingTarget() { return null; }
 
     protected UbhBullet FireBullet(float angle, Transform homingTarget, float homingBeginDelay)
     {
@@ -43,10 +36,7 @@ public class UbhHomingShot : UbhBaseShot
 {
     public Transform m_targetTransform;
 
-    public override void Shot()
-    {
-        for (int i = 0; i < m_bulletNum; i++) FireBullet(SpreadAngle(i), m_targetTransform, 0f);
-    }
+    protected override Transform HomingTarget() { return m_targetTransform; }
 }
 
 /// <summary>
