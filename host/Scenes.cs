@@ -130,7 +130,7 @@ public static class Scenes
     {
         GameObject go = Obj("Main Camera", null);
         go.transform.position = new Vector3(0, 0, -10);
-        Camera cam = go.AddComponent<Camera>();
+        go.AddComponent<Camera>();
     }
 
     // ---- scenes ----
@@ -421,7 +421,7 @@ public static class Scenes
     }
 
     /// <summary>A bullet: the UbhBullet on the root, its trigger on a child whose name says whose bullet it is.</summary>
-    public static GameObject Bullet(string path, string colliderName, float radius)
+    static GameObject Bullet(string path, string colliderName, float radius)
     {
         GameObject root = Root(path.Substring(path.LastIndexOf('/') + 1), false);
         root.AddComponent<SpriteRenderer>();
