@@ -22,8 +22,6 @@ namespace UnityEngine
         public int childCount { get { return _children.Count; } }
         public Transform GetChild(int index) { return _children[index]; }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
-
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             if (ReferenceEquals(newParent, _parent) || _destroyed) return;
