@@ -16,6 +16,7 @@ namespace UnityEngine
         static int _frameCount;
 
         public static float deltaTime { get { return _deltaTime; } }
+        public static float time { get { return (float)_time; } }
         public static int frameCount { get { return _frameCount; } }
         public static float timeScale { get { return _timeScale; } set { _timeScale = value < 0f ? 0f : value; } }
 
