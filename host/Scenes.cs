@@ -36,11 +36,16 @@ public static class Scenes
 
     static Scenes()
     {
-        // Button_upgrade finds its three buttons by name, each with a Text_count (Button_upgrade.Init).
+        // Button_upgrade finds its three buttons by name, each with a Text_count (Button_upgrade.Init);
+        // the max button marks the cap and takes no click.
         Fill.Shapes["Button_upgrade"] = go =>
         {
             foreach (string n in new[] { "Button_free", "Button_price", "Button_max" })
-                Txt("Text_count", UI(n, go.transform, typeof(Image), typeof(Button)).transform);
+            {
+                GameObject button = UI(n, go.transform, typeof(Image), typeof(Button));
+                button.GetComponent<Button>().interactable = n != "Button_max";
+                Txt("Text_count", button.transform);
+            }
         };
         Fill.Shapes["WuQiIcon"] = go => go.AddComponent<Image>();      // GetComponentInChildren<Image>
         Fill.Shapes["BuffTimer"] = go => go.AddComponent<Image>();     // GetComponent<Image>

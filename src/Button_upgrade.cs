@@ -76,10 +76,10 @@ public class Button_upgrade : MonoBehaviour
         _freePrice.text = God.Instance.BigIntToString(p_price);
         
         //金币不足
-        if (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) < p_price)
+        if (p_type != 2 && new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) < p_price)
         {
-            // Short on gold forces the free button (index 0) whatever p_type the caller passed,
-            // and remembers the price for the ad reward.
+            // Short on gold below the cap swaps the price button for the free one (index 0) and
+            // remembers the price for the ad reward; at the cap (p_type 2) the max button stays.
             _free_gold_count = p_price;
             p_type = 0;
             _price.color = Color.red;

@@ -66,10 +66,10 @@ public class SdkAndPublicCallsTests
     }
 
     [Fact]
-    public void NetConnectedStateOfTheLoopbackAddress()
+    public void NetConnectedStateOfAnAddressThatCannotBePinged()
     {
-        // 1: not connected; 3: a LAN is up and the address answers its ping.
-        Assert.Contains(GetNetWorkStatus.GetNetConnectedState("127.0.0.1"), new[] { 1, 3 });
+        // The ping of an empty address throws and is caught: 1 with no network up, 5 with a LAN up.
+        Assert.Contains(GetNetWorkStatus.GetNetConnectedState(""), new[] { 1, 5 });
     }
 
     static LongLong N(string p_digits) { return p_digits.PadLeft(28, '0').Select(c => c - '0').ToArray(); }

@@ -163,14 +163,20 @@ public class SlipTests
     {
         Game.Boot();
         GameData data = GameDataManager.Instance.gameData;
-        data.GOLD_COUNT = "100000000";
-        data.PLAYER_ATK_LV = LFramework.ConfigLoadManager.playerConfig.dict.Count;
+        int cap = LFramework.ConfigLoadManager.playerConfig.dict.Count;
+        data.GOLD_COUNT = "0";
+        data.PLAYER_ATK_LV = cap;
         data.FUWUQI_POOL[0] = new FuWuQiProperty(0, new[] { 0, 2 }) { PROPERTY_ATK_LV = 40 };
         Game.Tap("bt_close");
         View_main main = UIMananger.Instance.view_main.GetComponent<View_main>();
         Game.Tap("bt_plane");
+        // Short gold at the cap still shows the max button, and it buys nothing.
         Assert.Equal("Button_max", Shown(main.bt_atk_up));
-        Assert.Equal("Button_price", Shown(main.bt_shot_up));
+        Assert.Equal("Button_free", Shown(main.bt_shot_up));
+        Game.Tap("Button_max");
+        Assert.Equal(cap, data.PLAYER_ATK_LV);
+        Assert.Equal("0", data.GOLD_COUNT);
+        data.GOLD_COUNT = "100000000";
         Game.Tap("bt_wuQi");
         Assert.Equal("Button_max", Shown(main.bt_property_up[0]));
         Assert.Equal("Button_price", Shown(main.bt_property_up[1]));

@@ -81,7 +81,13 @@ namespace UnityEngine.EventSystems
                 foreach (T handler in t.gameObject.GetComponents<T>()) if (IsLive(handler)) handlers.Add(handler);
                 if (handlers.Count == 0) continue;
                 // A handler may switch off the others (or its object), so each is checked again before its call.
-                foreach (T handler in handlers) if (IsLive(handler)) call(handler);
+                // As Unity's EventSystem does, a handler's exception is logged and the others still run.
+                foreach (T handler in handlers)
+                {
+                    if (!IsLive(handler)) continue;
+                    try { call(handler); }
+                    catch (System.Exception e) { EngineHost.LogException(e); }
+                }
                 return;
             }
         }
