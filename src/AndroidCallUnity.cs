@@ -45,7 +45,7 @@ public class AndroidCallUnity : MonoBehaviourBase
             // the isReward and openMusic booleans.
             if (Application.platform == RuntimePlatform.Android)
             {
-                AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                 using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
                     Lock[0] = false;

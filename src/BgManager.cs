@@ -17,6 +17,8 @@ public class BgManager : MonoBehaviour
     private int _tempI;
     private Transform[] _bgChips = new Transform[10];//碎片
 
+    void Awake() { _instance = this; }
+
     void Start()
     {
         _bgSprites = transform.GetComponentsInChildren<SpriteRenderer>();

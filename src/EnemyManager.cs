@@ -77,8 +77,7 @@ public class EnemyManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 敌人死亡后回收；场上已无敌人时立即检查本波是否结束
-    /// （LevelManager 自己每秒一次的检查会在第一次 ExitLevel 的 StopAllCoroutines 时停掉）
+    /// 敌人死亡后回收；场上已无敌人时立即检查本波是否结束（不等 LevelManager 每秒一次的检查）
     /// </summary>
     public void Recycle(Enemy p_enemy)
     {

@@ -34,7 +34,7 @@ public class GameData
 
     public int DAY_LOGIN = 0;                           //连续登录天数，0 表示尚未开始
     public bool DAY_GETED = false;                      //今日登录奖励是否已领取
-    public DateTime TIME_DAY_LOGIN = DateTime.MinValue; //上次领取登录奖励的时间
+    public DateTime TIME_DAY_LOGIN = DateTime.MinValue; //上次领取登录奖励的时间（未领取时为刷新第7天奖励的时间）
     public FuWuQiProperty REWARD_DAY7_WUQI = null;      //第七天奖励的武器
 
     public DateTime LOTTERY_TIME_FREE = DateTime.MinValue;      //上次免费抽奖时间

@@ -59,7 +59,7 @@ public class GetNetWorkStatus : MonoBehaviour
     private static bool PingNetAddress(string strNetAdd)
     {
         bool isConnd = false;
-        System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping();
+        using System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping();
         try
         {
             System.Net.NetworkInformation.PingReply pingReply = ping.Send(strNetAdd, 3000);

@@ -76,7 +76,7 @@ public class LevelManager : MonoBehaviour
     void Awake() { _instance = this; }
     /// <summary>
     /// Once a second for this object's lifetime, checks whether the current wave is cleared.
-    /// StopAllCoroutines in ExitLevel also stops this loop.
+    /// ExitLevel starts it again after its StopAllCoroutines.
     /// </summary>
     private IEnumerator Start()
     {
@@ -171,6 +171,9 @@ public class LevelManager : MonoBehaviour
         // the next line is what stops spawning.
         StopCoroutine(CreateEnemy());
         StopAllCoroutines();
+        // Until the next EnterLevel the wave check finds nothing to spawn.
+        _createEnemying = true;
+        StartCoroutine(Start());
         ClearLevel();
         UIMananger.Instance.view_game.SetActive(false);
         if (!jump)

@@ -199,7 +199,7 @@ public class LongLong
     private static int[] Cheng(int[] p_a, float p_b)
     {
         int[] result = new int[28];
-        Debug.Log("X:" + p_a[0] + p_a[1] + p_a[2]);
+        Debug.Log("X:" + string.Concat(System.Linq.Enumerable.Take(p_a, 3)));
         int digit = 0;
         int product = 0;
         float fraction = 0f;
@@ -210,11 +210,17 @@ public class LongLong
             {
                 digit = p_a[p_a.Length - o];
             }
-            // For factors above 1 each digit is scaled and truncated on its own, so fractional
-            // parts are lost; 25 * 1.5 gives 1.5*5 = 7 and 1.5*2 = 3, which is 37.
+            // For factors above 1 each digit's fractional part is moved one place down as a tenth
+            // too, as below, so 11 * 1.5 gives 16.
             if (p_b > 1f)
             {
                 product = (int)(digit * p_b) + carry;
+                if (o > 1)
+                {
+                    result[result.Length - o + 1] += (int)(digit * p_b % 1f * 10f);
+                    product += result[result.Length - o + 1] / 10;
+                    result[result.Length - o + 1] = result[result.Length - o + 1] % 10;
+                }
                 carry = product / 10;
                 result[result.Length - o] = product % 10;
             }

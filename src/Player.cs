@@ -197,9 +197,11 @@ public class Player : MonoBehaviour
             Enemy enemy = p_other.GetComponentInParent<Enemy>();
             if (enemy != null)
             {
-                // No Contains check is made, so an enemy that enters twice is listed twice and
-                // damaged twice per tick until it leaves.
-                _warning_enemys.Add(enemy);
+                // Listed once, however many of its colliders enter.
+                if (!_warning_enemys.Contains(enemy))
+                {
+                    _warning_enemys.Add(enemy);
+                }
                 // Enemies inside the aura get a 0.3 hurt speed factor; 1 restores it on exit or
                 // death.
                 enemy.speedLimit_hurt = 0.3f;
@@ -239,10 +241,9 @@ public class Player : MonoBehaviour
                         {
                             EffectManager.Instance.Play("SoftFightAction_adv", _warning_enemys[i].transform.position + new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(-0.5f, 0.5f), 0f));
                         }
-                        // heXinAdd is a percentage bonus. For example, atk 500 and 20 gives 500 +
-                        // 5*20 = 600. The division happens before the multiplication, so with
-                        // integer division any atk below 100 gets no bonus.
-                        _warning_enemys[i].Hurt(LevelManager.Instance.player_atk + LevelManager.Instance.player_atk / 100 * heXinAdd);
+                        // heXinAdd is a percentage bonus. For example, atk 10 and 50 gives 10 +
+                        // 10*50/100 = 15.
+                        _warning_enemys[i].Hurt(LevelManager.Instance.player_atk + LevelManager.Instance.player_atk * heXinAdd / 100);
                         EffectManager.Instance.Play("SoftFightAction", _warning_enemys[i].transform.position + new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(-0.5f, 0.5f), 0f));
                         AudioManager.Instance.Play("Laser_Shoot2_", null, 0.1f);
                         if (PropManager.Instance.ContainProp(PropType.DianShiChengJin))
@@ -304,9 +305,9 @@ public class Player : MonoBehaviour
             {
                 KeyMove();
             }
-            // Touch and keys both feed _targetPos only through TouchMove; KeyMove moves the ship
-            // directly. MoveTowards caps the step at _moveSpeed per second, which is the place
-            // where the speed limit applies.
+            // Touch feeds _targetPos through TouchMove; KeyMove moves the ship directly and sets
+            // _targetPos to where it moved. MoveTowards caps the step at _moveSpeed per second,
+            // which is the place where the speed limit applies.
             transform.position = Vector3.MoveTowards(transform.position, _targetPos, _moveSpeed * Time.deltaTime);
         }
         else if (PropManager.Instance.ContainProp(PropType.ZhaoHuanDuiYou))
@@ -341,6 +342,11 @@ public class Player : MonoBehaviour
     {
         m_tempVector2.x = Input.GetAxisRaw(AXIS_HORIZONTAL);
         m_tempVector2.y = Input.GetAxisRaw(AXIS_VERTICAL);
+        // On desktop the first key press after SetShot plays the part of the first touch.
+        if (m_tempVector2.x != 0 || m_tempVector2.y != 0)
+        {
+            firstTouch = false;
+        }
 
         // Normalized so diagonal key input moves no faster than a single axis.
         Move(m_tempVector2.normalized);
@@ -401,10 +407,11 @@ public class Player : MonoBehaviour
         pos += direction * 8f * Time.deltaTime;
         pos.x = Mathf.Clamp(pos.x, God.Instance.MIN_WORLD.x, God.Instance.MAX_WORLD.x);
         pos.y = Mathf.Clamp(pos.y, God.Instance.MIN_WORLD.y, God.Instance.MAX_WORLD.y);
-        // Key movement is ignored while firstTouch is set. On desktop nothing here clears it.
+        // Key movement is ignored while firstTouch is set; KeyMove clears it on a key press.
         if (!firstTouch)
         {
             transform.position = pos;
+            _targetPos = pos;
         }
     }
 

@@ -54,12 +54,12 @@ public class PromoteAppIcons : MonoBehaviour
     }
     private IEnumerator CheckSDKButtonCoroutine(Button button, string url)
     {
-        WWW targetFile = new WWW(url);
+        using WWW targetFile = new WWW(url);
         // Waits until the download finishes, whether it succeeded or not. The texture is read
         // without checking for an error.
         yield return new WaitUntil(() => targetFile.isDone);
         Texture2D iconTexture = targetFile.texture;
-        Sprite iconSprite = Sprite.Create(targetFile.texture, new Rect(0, 0, iconTexture.width, iconTexture.height), new Vector2(0.5f, 0.5f));
+        Sprite iconSprite = Sprite.Create(iconTexture, new Rect(0, 0, iconTexture.width, iconTexture.height), new Vector2(0.5f, 0.5f));
         Image iconImage = button.GetComponent<Image>();
         iconImage.sprite = iconSprite;
         // The button is resized to the downloaded icon's pixel size.

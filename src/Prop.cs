@@ -60,6 +60,7 @@ public class Prop : MonoBehaviour {
             CancelInvoke("Recycle_auto");
         }
         StopAllCoroutines();//关闭相关协程
+        animationP.localScale = Vector3.one;//闪烁中被回收时恢复显示
         PropManager.Instance.Recycle(this);//将道具放到对象池
     }
     //道具消失的协程

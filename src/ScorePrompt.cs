@@ -43,7 +43,7 @@ public class ScorePrompt : MonoBehaviour
 		// after the flips.
 		Vector3 pos = new Vector3(UnityEngine.Random.Range(_dis_min, _dis_max), UnityEngine.Random.Range(_dis_min, _dis_max), UnityEngine.Random.Range(_dis_min, _dis_max));
 		// Moves for 0.5 seconds, then OnDoneMove starts a 1 second fade.
-		iTween.MoveTo(gameObject, iTween.Hash("position", transform.position + pos, "islocal", true, "time", 0.5f, "oncomplete", "OnDoneMove", "oncompletetarget", gameObject));
+		iTween.MoveTo(gameObject, iTween.Hash("position", transform.localPosition + pos, "islocal", true, "time", 0.5f, "oncomplete", "OnDoneMove", "oncompletetarget", gameObject));
 	}
 
 	private void OnDoneMove()

@@ -143,7 +143,8 @@ public class View_game : MonoBehaviour
     public void ShowPrompt(bool p_isboss)
     {
         // The hide is scheduled before either prompt is shown, so both prompts clear three seconds
-        // after each call.
+        // after the latest call.
+        CancelInvoke("HidePrompt");
         Invoke("HidePrompt", 3f);
         if (p_isboss)
         {

@@ -81,6 +81,12 @@ public class View_loginReward : MonoBehaviour
                 }
 
                 GameDataManager.Instance.gameData.REWARD_DAY7_WUQI = new FuWuQiProperty((int)wuqiType, reward.ToArray());
+                // An unclaimed day is stamped too, so reopening it the same day keeps the roll;
+                // a claimed one keeps its date for the day's advance below.
+                if (!GameDataManager.Instance.gameData.DAY_GETED)
+                {
+                    GameDataManager.Instance.gameData.TIME_DAY_LOGIN = DateTime.Now;
+                }
                 GameDataManager.Instance.Save();
             }
         }

@@ -39,10 +39,12 @@ public class View_money : MonoBehaviour
         gameObject.SetActive(true);
         // Two decimals, e.g. 3.5 shows as $3.50.
         text_money.text = string.Format("${0}", GameDataManager.Instance.gameData.MONEY_COUNT.ToString("0.00"));
-        obj_first.SetActive(false);
-        obj_normal.SetActive(true);
+        obj_first.SetActive(p_first);
+        obj_normal.SetActive(!p_first);
 
-        // Calls at once, then every second, until the end time passes.
+        // Calls at once, then every second, until the end time passes; an earlier Show's timer is
+        // replaced.
+        CancelInvoke("ActiveMoneyTime");
         InvokeRepeating("ActiveMoneyTime", 0, 1f);
     }
 

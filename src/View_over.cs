@@ -319,6 +319,7 @@ public class View_over : MonoBehaviour
 
     private void OnDisable()
     {
+        CancelInvoke("ActiveMoneyTime");
         // Saving on hide stores any cash that was added while the screen was open.
         GameDataManager.Instance.Save();
 

@@ -42,6 +42,7 @@ public class View_prompt : MonoBehaviour
 
         iTween.ScaleTo(gameObject, iTween.Hash("scale", Vector3.one, "time", time, "easeType", easyType));
 
+        CancelInvoke("Hide");
         Invoke("Hide",1.5f);
     }
 

@@ -31,8 +31,8 @@ public class View_teach : MonoBehaviour
     }
     void OnDisable()
     {
-        // Disabling before the delayed pause fires still resumes at scale 1, but the pending
-        // Invoke can then pause the game again.
+        // Disabling before the delayed pause fires cancels it, so the game resumes at scale 1.
+        CancelInvoke("timeStop");
         Time.timeScale = 1;
     }
     public void SetTeach(int p_lv,bool p_revive = false)

@@ -37,8 +37,9 @@ public class View_yamaxun : MonoBehaviour
         // Formats with two decimals, for example 12.5 becomes "$12.50".
         text_money.text = string.Format("${0}", GameDataManager.Instance.gameData.MONEY_COUNT.ToString("0.00"));
 
-        // Starts a once-per-second refresh beginning immediately; calling Show again while open
-        // adds another repeating call.
+        // Starts a once-per-second refresh beginning immediately, in place of one an earlier Show
+        // started.
+        CancelInvoke("ActiveMoneyTime");
         InvokeRepeating("ActiveMoneyTime", 0, 1);
     }
 

@@ -52,8 +52,8 @@ public class WuQi001 : Weapon {
         activeState = p_active;
         if (p_active)
         {
-            // Unlike WuQi002, this does not stop a running loop first, so activating twice runs
-            // two loops at once.
+            // Stops any running loop first, as WuQi002 does, so activating twice runs one loop.
+            StopAllCoroutines();
             StartCoroutine(UpdateAI());
         }
         else

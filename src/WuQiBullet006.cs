@@ -84,9 +84,9 @@ public class WuQiBullet006 : MonoBehaviour
             if (eneScript != null)
             {
                 eneScript.blackHole = transform;
-                // No duplicate check: an enemy entering twice is listed twice and hurt twice per
-                // tick.
-                this._enemys.Add(eneScript);
+                // Listed once, however many of its colliders enter.
+                if (!this._enemys.Contains(eneScript))
+                    this._enemys.Add(eneScript);
             }
         }
     }

@@ -34,7 +34,6 @@ public class LevelPlayTests
         GameDataManager data = GameDataManager.Instance;
         for (int level = 1; level <= 2; level++)
         {
-            // The second level ends only through the enemies' own check: the first ExitLevel stopped LevelManager's loop.
             Assert.True(WaitFor(() => UIMananger.Instance.view_over.activeSelf, 300), "level " + level + " not won");
             Assert.Equal(SettleType.Win, LevelManager.Instance.levelSettle);
             Assert.Equal(LevelManager.Instance.level_enemy_count_total, LevelManager.Instance.enemy_count_death);

@@ -228,6 +228,15 @@ public class RewardsTests
         Game.Tap("bt_set");
         Game.Tap("home");
 
+        // A tap before the page's delayed pause leaves the level running.
+        Data.teach[1] = 0;
+        Game.Tap("startObj");
+        Game.Tap("TeachButton");
+        Game.Wait(0.5f);
+        Assert.Equal(1f, Time.timeScale);
+        Game.Tap("bt_set");
+        Game.Tap("home");
+
         // The menu hint of level 6 (steps 4 and 5), kept in PlayerPrefs across starts.
         Data.UNLOCK_LEVEL_COUNT = 6;
         GameDataManager.Instance.Save();

@@ -80,6 +80,8 @@ public class SdkAndPublicCallsTests
         Assert.Equal("1.0K", (N("999") + N("1")).ToString());
         Assert.Equal("999", (N("1000") - N("1")).ToString());
         Assert.Equal("2.4K", (N("1234") * 2f).ToString());
+        Assert.Equal("16", (N("11") * 1.5f).ToString());
+        Assert.Equal("20", ((LongLong)new[] { 1, 0 } * 2f).ToString());   // a short digit array
         Assert.Equal("1.2M", N("1234567").ToString());
         Assert.Equal("12.3T", N("12345678901234").ToString());
         Assert.Equal("1.2Y", N("1234567890123456789012345").ToString());

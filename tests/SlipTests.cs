@@ -68,6 +68,12 @@ public class SlipTests
             PropManager.Instance.Create(type, new Vector3(0, 6, 0));
         Assert.Equal(2, ActiveProps("Prop006"));
         Assert.Equal(2, ActiveProps("Prop003"));
+
+        // Cleared while its blink shows it at scale zero, a prop comes back from the pool visible.
+        Game.Wait(10.05f);
+        PropManager.Instance.ClearAllProp();
+        PropManager.Instance.Create(PropType.EnemySpeed_XueRuo, new Vector3(0, 6, 0));
+        Assert.Equal(Vector3.one, PropManager.Instance.GetComponentInChildren<Prop>().transform.Find("aniP").localScale);
     }
 
     [Fact]
@@ -126,6 +132,19 @@ public class SlipTests
     }
 
     [Fact]
+    public void WuQi001ActivatedAgainRunsOneFiringLoop()
+    {
+        Game.Boot();
+        Arm<WuQi001>(4);
+        StartLevel1();
+        Game.Wait(1f);
+        PlayerManager.Instance.SetShot_wuQi(true);
+        CountShot.shots = 0;
+        Game.Wait(6f);
+        Assert.Equal(20, CountShot.shots);   // one cycle: four controllers, five shots each
+    }
+
+    [Fact]
     public void EnemyLeavingTheBlackHoleIsReleased()
     {
         Game.Boot();
@@ -156,6 +175,19 @@ public class SlipTests
         Game.Wait(3.5f);
         Assert.True(UIMananger.Instance.view_over.activeSelf);
         Assert.Equal(2, GameDataManager.Instance.gameData.UNLOCK_LEVEL_COUNT);
+    }
+
+    [Fact]
+    public void WavesAdvanceOnTheLevelsOwnCheckAfterALevelWasLeft()
+    {
+        Game.Boot();
+        StartLevel1();
+        LevelManager.Instance.ExitLevel(false, true);
+        Game.Tap("startObj");
+        Game.Wait(8f);   // the first wave is out
+        EnemyManager.Instance.ClearAllEnemy();   // gone without a kill: only LevelManager's loop sees it
+        Game.Wait(3f);
+        Assert.True(EnemyManager.Instance.activeEnemyCount > 0);
     }
 
     [Fact]

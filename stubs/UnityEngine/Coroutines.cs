@@ -58,9 +58,11 @@ namespace UnityEngine
     }
 
     /// <summary>A web request that ends at once (there is no network here): done, with a blank texture.</summary>
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         public WWW(string url) { texture = new Texture2D(8, 8); }
+
+        public void Dispose() { }
 
         public Texture2D texture { get; private set; }
         public bool isDone { get { return true; } }
