@@ -55,7 +55,10 @@ public class MultiShotWeapon : Weapon
         this.activeState = p_active;
         // Deactivating stops every coroutine on this component, not only the firing loop.
         if(p_active)
+        {
+            StopAllCoroutines();
             StartCoroutine(UpdateAI());
+        }
         else
             StopAllCoroutines();
     }

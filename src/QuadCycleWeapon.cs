@@ -55,6 +55,7 @@ public class QuadCycleWeapon : Weapon
         if (p_active)
         {
             shotCtrl01.m_shotList[0].m_shotObj.m_bulletPrefab.transform.localScale = Vector3.one;
+            StopAllCoroutines();
             StartCoroutine(UpdateAI());
 
         }

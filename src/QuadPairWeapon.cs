@@ -52,6 +52,7 @@ public class QuadPairWeapon : Weapon
         activeState = p_active;
         if (p_active)
         {
+            StopAllCoroutines();
             StartCoroutine(UpdateAI());
         }
         else

@@ -109,6 +109,7 @@ public class Weapon003 : Weapon {
         shotCtrl08.m_shotList[0].m_afterDelay = afterDelay;
         activeState = p_active;
         if (p_active) {
+            StopAllCoroutines();
             StartCoroutine(UpdateAI());
         }
         else {

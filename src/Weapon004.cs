@@ -48,6 +48,7 @@ public class Weapon004 : Weapon {
         }
         activeState = p_active;
         if (p_active) {
+            StopAllCoroutines();
             StartCoroutine(UpdateAI());
         }
         else {

@@ -57,6 +57,7 @@ public class Weapon005 : Weapon {
         }
         activeState = p_active;
         if (p_active) {
+            StopAllCoroutines();
             StartCoroutine(UpdateAI());
         }
         else {
