@@ -1,5 +1,5 @@
 /* Stand-in for the native "welvabex" library (the ad / analytics / crash / games SDK that
- * src/welvabex/_HashFileNative.cs and src/welvabex/SdkLoader.cs import with DllImport).
+ * src/welvabex/NativeImports.cs and src/welvabex/SdkLoader.cs import with DllImport).
  * A plain offline service: no ad is ever ready and opening one fails, no app is promoted,
  * analytics / crash / toast calls print one line each ("[welvabex] ..."), safe insets are 0,
  * the user id comes from the environment variable WELVABEX_USER_ID (or is empty).
