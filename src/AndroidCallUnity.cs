@@ -49,8 +49,8 @@ public class AndroidCallUnity : MonoBehaviourBase
                 using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
                     Lock[0] = false;
-                    string sss = jo.Call<string>("isReward");
-                    JsonData jd = JsonMapper.ToObject(sss);
+                    string json = jo.Call<string>("isReward");
+                    JsonData jd = JsonMapper.ToObject(json);
 
                     Lock[0] = (bool)jd["isReward"];
                     if (Lock[0])

@@ -365,11 +365,11 @@ public class LevelManager : MonoBehaviour
 
     private void InitEnemyInfo()
     {
-        BigInteger b = new BigInteger(0);                                       //当前关总血量
+        BigInteger sum_blood = new BigInteger(0);                               //当前关总血量
         BigInteger total_blood = new BigInteger(_levelConfig.blood_total);      //全关总血量
         // Enemies are added until their summed hp reaches blood_total, so the last enemy can push
         // the total past it.
-        while (b < total_blood)
+        while (sum_blood < total_blood)
         {
             Vector3 p_enemyPos = Vector3.zero;                                      //敌人生成位置
             // Picks one of the four screen edges: top, bottom, right or left.
@@ -390,7 +390,7 @@ public class LevelManager : MonoBehaviour
             // The divisor ranges from 1 to 9, so hp runs from blood_high down toward blood_low,
             // skewed toward the low end. With low 100 and high 1000, divisor 3 gives 400.
             BigInteger p_enemy_hp = p_enemy_min_hp + (p_enemy_max_hp - p_enemy_min_hp) / Random.Range(1, 10);
-            b += p_enemy_hp;
+            sum_blood += p_enemy_hp;
             EnemyCreateInfo p_create_enemy_info = new EnemyCreateInfo(p_enemyType, p_enemy_hp, p_enemyBigLv, p_enemyPos);
             AddEnemyInfo(0, p_create_enemy_info);
         }

@@ -23,33 +23,33 @@ public class QuadCycleWeapon : Weapon
     {
         // Level comes from the currently selected entry in the secondary weapon pool.
         int level = GameDataManager.Instance.gameData.FUWUQI_POOL[GameDataManager.Instance.gameData.FUWUQI_ID].PROPERTY_STRENGTH_LV;
-        float p = 1.0f;
+        float scale = 1.0f;
         // Size steps by 0.1 every 8 levels: level 0 to 7 gives 0.6, level 32 and above gives 1.0.
         if (level >= 32)
         {
-            p = 1.0f;
+            scale = 1.0f;
         }
         else if (level >= 24)
         {
-            p = 0.9f;
+            scale = 0.9f;
         }
         else if (level >= 16)
         {
-            p = 0.8f;
+            scale = 0.8f;
         }
         else if (level >= 8)
         {
-            p = 0.7f;
+            scale = 0.7f;
         }
         else
         {
-            p = 0.6f;
+            scale = 0.6f;
         }
         // Only the first shot of each controller is resized.
-        shotCtrl01.m_shotList[0].m_shotObj.bulletSize = new Vector3(p, p, p);
-        shotCtrl02.m_shotList[0].m_shotObj.bulletSize = new Vector3(p, p, p);
-        shotCtrl03.m_shotList[0].m_shotObj.bulletSize = new Vector3(p, p, p);
-        shotCtrl04.m_shotList[0].m_shotObj.bulletSize = new Vector3(p, p, p);
+        shotCtrl01.m_shotList[0].m_shotObj.bulletSize = new Vector3(scale, scale, scale);
+        shotCtrl02.m_shotList[0].m_shotObj.bulletSize = new Vector3(scale, scale, scale);
+        shotCtrl03.m_shotList[0].m_shotObj.bulletSize = new Vector3(scale, scale, scale);
+        shotCtrl04.m_shotList[0].m_shotObj.bulletSize = new Vector3(scale, scale, scale);
 
         activeState = p_active;
         if (p_active)

@@ -143,7 +143,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
         text_timeMoney.gameObject.SetActive(false);
 
 
-        UGUIEventListener.Get(startObj).onPointerClick += TouCallback;
+        UGUIEventListener.Get(startObj).onPointerClick += ClickStartCallback;
         UGUIEventListener.Get(view_MeiRiShouYi).onPointerClick += ClickCloseShouYiCallback;
         UGUIEventListener.Get(bt_shouYi_get).onPointerClick += ClickGetShouYiCallback;
         UGUIEventListener.Get(bt_shouYi_get_double).onPointerClick += ClicGetDoubleShouYiCallback;
@@ -562,7 +562,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
         text_tickets_count.text = God.Instance.BigIntToString(new BigInteger(GameDataManager.Instance.gameData.TICKETS_COUNT));
     }
 
-    void TouCallback(PointerEventData p_eventData)
+    void ClickStartCallback(PointerEventData p_eventData)
     {
         if (viewFuWuQi.activeSelf)
         {
@@ -929,16 +929,16 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
         AudioManager.Instance.Play("Sound_ui_dianji");
         PlayerConfig playerConfig = ConfigLoadManager.playerConfig.GetData(GameDataManager.Instance.gameData.PLAYER_SHOTSPEED_LV);
 
-        BigInteger g1 = new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT);
-        BigInteger g2 = new BigInteger(playerConfig.shotPrice);
+        BigInteger haveGold = new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT);
+        BigInteger need_gold = new BigInteger(playerConfig.shotPrice);
 
-        if (g1 >= g2)
+        if (haveGold >= need_gold)
         {
             EffectManager.Instance.Play("MagicSoftmuzzleFire", text_shot_count.transform.position);
             AudioManager.Instance.Play("Prop");
-            g1 = g1 - g2;
+            haveGold = haveGold - need_gold;
 
-            SetAccountGold(g1.ToString());
+            SetAccountGold(haveGold.ToString());
             GameDataManager.Instance.gameData.PLAYER_SHOTSPEED_LV++;
 
 
@@ -953,17 +953,17 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
 
         PlayerConfig playerConfig = ConfigLoadManager.playerConfig.GetData(GameDataManager.Instance.gameData.PLAYER_ATK_LV);
 
-        BigInteger g1 = new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT);
-        BigInteger g2 = new BigInteger(playerConfig.atkPrice);
+        BigInteger haveGold = new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT);
+        BigInteger need_gold = new BigInteger(playerConfig.atkPrice);
 
-        if (g1 >= g2)
+        if (haveGold >= need_gold)
         {
             EffectManager.Instance.Play("MagicSoftmuzzleFire", text_atk_count.transform.position);
             AudioManager.Instance.Play("Prop");
 
-            g1 = g1 - g2;
+            haveGold = haveGold - need_gold;
 
-            SetAccountGold(g1.ToString());
+            SetAccountGold(haveGold.ToString());
             GameDataManager.Instance.gameData.PLAYER_ATK_LV++;
             RefreshPlaneView();
 

@@ -76,10 +76,10 @@ public class View_main_hexin : MonoBehaviour, IEnhancedScrollerDelegate
             objChipIcon.sprite = Resources.Load("Image/" + HeXinMgr.GetChipImage(p_dataIndex), typeof(Sprite)) as Sprite;
             objChipIcon.SetNativeSize();
 
-            string chipTimeevvery = string.Format("<color=#FFD33A><b>({0}/{1})</b></color>",
+            string chipProgress = string.Format("<color=#FFD33A><b>({0}/{1})</b></color>",
                                                    GameDataManager.Instance.gameData.HEXIN_CHIP_COUNT[p_dataIndex],
                                                    HeXinMgr.hexin_unlock_count[p_dataIndex]);
-            count_chip.text = string.Format(God.Instance.GetString(116), chipTimeevvery);
+            count_chip.text = string.Format(God.Instance.GetString(116), chipProgress);
 
             // Icon x offset grows with the length of the unformatted string 116. Chinese text
             // counts a full font width per character, others half. E.g. 20 chars at size 30 gives
