@@ -98,7 +98,7 @@ public class View_main_hexin : MonoBehaviour, IEnhancedScrollerDelegate
     public int GetNumberOfCells(EnhancedScroller scroller)
     {
         // Must match the range the index-based arrays in HeXinMgr and gameData cover.
-        return 7;
+        return HeXinMgr.hexin_count;
     }
 
     public float GetCellViewSize(EnhancedScroller scroller, int dataIndex)
