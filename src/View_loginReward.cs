@@ -133,12 +133,12 @@ public class View_loginReward : MonoBehaviour
                 .FUWUQI_POOL[GameDataManager.Instance.gameData.FUWUQI_ID].PROPERTY_EARNINGS_LV);
         // These amounts must match the ones granted in ClickGetCallback, or the screen shows a
         // different number from what is paid.
-        counts[0].text = God.Instance.BigIntToString(new BigInteger((long)(goldConfig.glod_gain * 60 * 24 / 2)));
-        counts[1].text = God.Instance.BigIntToString(new BigInteger((long)(goldConfig.glod_gain * 60 * 24)));
+        counts[0].text = God.Instance.BigIntToString(new BigInteger(goldConfig.glod_gain * 60 * 24 / 2));
+        counts[1].text = God.Instance.BigIntToString(new BigInteger(goldConfig.glod_gain * 60 * 24));
         counts[2].text = "x1";
-        counts[3].text = God.Instance.BigIntToString(new BigInteger((long)(goldConfig.glod_gain * 60 * 24 * 2)));
+        counts[3].text = God.Instance.BigIntToString(new BigInteger(goldConfig.glod_gain * 60 * 24 * 2));
         counts[4].text = "x2";
-        counts[5].text = God.Instance.BigIntToString(new BigInteger((long)(goldConfig.glod_gain * 60 * 24 * 3)));
+        counts[5].text = God.Instance.BigIntToString(new BigInteger(goldConfig.glod_gain * 60 * 24 * 3));
         icon_day7.SetIcon((WuQiType)GameDataManager.Instance.gameData.REWARD_DAY7_WUQI.PROPERTY_TYPE);
         bt_get.SetActive(!GameDataManager.Instance.gameData.DAY_GETED);
     }
@@ -163,36 +163,36 @@ public class View_loginReward : MonoBehaviour
         switch (GameDataManager.Instance.gameData.DAY_LOGIN)
         {
             case 1:
-                View_getWuQi.Instance.Set_gold(new BigInteger((long)(goldConfig.glod_gain * 60 * 24 / 2)));
+                View_getWuQi.Instance.Set_gold(new BigInteger(goldConfig.glod_gain * 60 * 24 / 2));
                 GameDataManager.Instance.gameData.GOLD_COUNT =
                     (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) +
-                     new BigInteger((long)(goldConfig.glod_gain * 60 * 24 / 2))).ToString();
+                     new BigInteger(goldConfig.glod_gain * 60 * 24 / 2)).ToString();
                 break;
             case 2:
-                View_getWuQi.Instance.Set_gold(new BigInteger((long)(goldConfig.glod_gain * 60 * 24)));
+                View_getWuQi.Instance.Set_gold(new BigInteger(goldConfig.glod_gain * 60 * 24));
                 GameDataManager.Instance.gameData.GOLD_COUNT =
                     (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) +
-                     new BigInteger((long)(goldConfig.glod_gain * 60 * 24))).ToString();
+                     new BigInteger(goldConfig.glod_gain * 60 * 24)).ToString();
                 break;
             case 3:
                 View_getWuQi.Instance.Set_box(1, false);
                 GameDataManager.Instance.gameData.BOX_COUNT++;
                 break;
             case 4:
-                View_getWuQi.Instance.Set_gold(new BigInteger((long)(goldConfig.glod_gain * 60 * 24 * 2)));
+                View_getWuQi.Instance.Set_gold(new BigInteger(goldConfig.glod_gain * 60 * 24 * 2));
                 GameDataManager.Instance.gameData.GOLD_COUNT =
                     (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) +
-                     new BigInteger((long)(goldConfig.glod_gain * 60 * 24 * 2))).ToString();
+                     new BigInteger(goldConfig.glod_gain * 60 * 24 * 2)).ToString();
                 break;
             case 5:
                 View_getWuQi.Instance.Set_box(2, false);
                 GameDataManager.Instance.gameData.BOX_COUNT += 2;
                 break;
             case 6:
-                View_getWuQi.Instance.Set_gold(new BigInteger((long)(goldConfig.glod_gain * 60 * 24 * 3)));
+                View_getWuQi.Instance.Set_gold(new BigInteger(goldConfig.glod_gain * 60 * 24 * 3));
                 GameDataManager.Instance.gameData.GOLD_COUNT =
                     (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) +
-                     new BigInteger((long)(goldConfig.glod_gain * 60 * 24 * 3))).ToString();
+                     new BigInteger(goldConfig.glod_gain * 60 * 24 * 3)).ToString();
                 break;
             // Day 7 adds the pre-rolled weapon to the pool and records its new index in
             // FUWUQI_NEW_POOL, which must be the last slot just added.

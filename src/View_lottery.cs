@@ -38,8 +38,8 @@ public class View_lottery : MonoBehaviour
             ConfigLoadManager.goldConfig.GetData(GameDataManager.Instance.gameData
                 .FUWUQI_POOL[GameDataManager.Instance.gameData.FUWUQI_ID].PROPERTY_EARNINGS_LV);
         counts[0].text = String.Format("x1");
-        counts[1].text = God.Instance.BigIntToString(new BigInteger((long)(goldConfig.glod_gain * 60 * 24 / 3)));
-        counts[2].text = God.Instance.BigIntToString(new BigInteger((long)(goldConfig.glod_gain * 60 * 24 / 2)));
+        counts[1].text = God.Instance.BigIntToString(new BigInteger(goldConfig.glod_gain * 60 * 24 / 3));
+        counts[2].text = God.Instance.BigIntToString(new BigInteger(goldConfig.glod_gain * 60 * 24 / 2));
         counts[3].text = String.Format("x2");
         selected.SetActive(false);
         _lotterying = false;
@@ -138,16 +138,16 @@ public class View_lottery : MonoBehaviour
                 GameDataManager.Instance.gameData.BOX_COUNT++;
                 break;
             case 1:
-                View_getWuQi.Instance.Set_gold(new BigInteger((long)(t_config.glod_gain * 60 * 24 / 3)));
+                View_getWuQi.Instance.Set_gold(new BigInteger(t_config.glod_gain * 60 * 24 / 3));
                 GameDataManager.Instance.gameData.GOLD_COUNT =
                     (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) +
-                     new BigInteger((long)(t_config.glod_gain * 60 * 24 / 3))).ToString();
+                     new BigInteger(t_config.glod_gain * 60 * 24 / 3)).ToString();
                 break;
             case 2:
-                View_getWuQi.Instance.Set_gold(new BigInteger((long)(t_config.glod_gain * 60 * 24 / 2)));
+                View_getWuQi.Instance.Set_gold(new BigInteger(t_config.glod_gain * 60 * 24 / 2));
                 GameDataManager.Instance.gameData.GOLD_COUNT =
                     (new BigInteger(GameDataManager.Instance.gameData.GOLD_COUNT) +
-                     new BigInteger((long)(t_config.glod_gain * 60 * 24 / 2))).ToString();
+                     new BigInteger(t_config.glod_gain * 60 * 24 / 2)).ToString();
                 break;
             case 3:
                 View_getWuQi.Instance.Set_box(2, false);

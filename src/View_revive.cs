@@ -25,7 +25,7 @@ public class View_revive : MonoBehaviour
     float t_bY;
 
 	void Start () {
-		UGUIEventListener.Get(this.bt_revive).onPointerClick += new UGUIEventListener.PointEventDataDelegate(this.ClickCallback);
+		UGUIEventListener.Get(this.bt_revive).onPointerClick += this.ClickCallback;
         t_bWidth = Screen.width * 0.8f;
         // Keeps a 300:250 aspect, so an 800-pixel-wide screen gives 640 wide and 533.3 high.
         t_bHeight = 250 * (t_bWidth / 300);

@@ -26,8 +26,8 @@ public class View_set : MonoBehaviour
         this.shake.isOn = GameDataManager.Instance.gameData.SWITCH_SHOT_SHAKE == 0;
         this.shake.onValueChanged.AddListener(ShakeCallback);
         this.sound.onValueChanged.AddListener(SoundCallback);
-        UGUIEventListener.Get(this.gameObject).onPointerClick += new UGUIEventListener.PointEventDataDelegate(ClickCallback);
-        UGUIEventListener.Get(this.home).onPointerClick += new UGUIEventListener.PointEventDataDelegate(this.ClickHomeCallback);
+        UGUIEventListener.Get(this.gameObject).onPointerClick += ClickCallback;
+        UGUIEventListener.Get(this.home).onPointerClick += this.ClickHomeCallback;
     }
     void OnEnable()
     {

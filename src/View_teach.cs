@@ -17,7 +17,7 @@ public class View_teach : MonoBehaviour
     {
         _instance = this;
         this.gameObject.SetActive(false);
-        UGUIEventListener.Get(this.TeachButton).onPointerClick += new UGUIEventListener.PointEventDataDelegate(ClickCallback);
+        UGUIEventListener.Get(this.TeachButton).onPointerClick += ClickCallback;
     }
     void OnEnable()
     {
