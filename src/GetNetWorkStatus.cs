@@ -86,7 +86,6 @@ public class GetNetWorkStatus : MonoBehaviour
 
     public int btnJudge_Click()
     {
-        int t = GetNetConnectedState("baidu.com");
-        return t;
+        return GetNetConnectedState("baidu.com");
     }
 }

@@ -199,56 +199,45 @@ public class God : MonoBehaviourBase
 
     public string BigIntToString(BigInteger p_num)
     {
-        string str = string.Empty;
-
         int numLength = p_num.ToString().Length;
         // Picks the unit from the digit count, so 1234567 (7 digits) gives "1.2M". The fraction
         // part is a single truncated digit, never rounded. Numbers under 1000 print as they are.
         if (numLength >= 25)
         {
             // Everything at or above 10^24 stays in Y, so 10^27 prints as "1000.0Y".
-            str = string.Format("{0}.{1}Y", p_num / _bigY, (p_num % _bigY) / (_bigY / 10));
-            return str;
+            return string.Format("{0}.{1}Y", p_num / _bigY, (p_num % _bigY) / (_bigY / 10));
         }
         else if (numLength >= 22)
         {
-            str = string.Format("{0}.{1}Z", p_num / _bigZ, (p_num % _bigZ) / (_bigZ / 10));
-            return str;
+            return string.Format("{0}.{1}Z", p_num / _bigZ, (p_num % _bigZ) / (_bigZ / 10));
         }
         else if (numLength >= 19)
         {
-            str = string.Format("{0}.{1}E", p_num / _bigE, (p_num % _bigE) / (_bigE / 10));
-            return str;
+            return string.Format("{0}.{1}E", p_num / _bigE, (p_num % _bigE) / (_bigE / 10));
         }
         else if (numLength >= 16)
         {
-            str = string.Format("{0}.{1}P", p_num / _bigP, (p_num % _bigP) / (_bigP / 10));
-            return str;
+            return string.Format("{0}.{1}P", p_num / _bigP, (p_num % _bigP) / (_bigP / 10));
         }
         else if (numLength >= 13)
         {
-            str = string.Format("{0}.{1}T", p_num / _bigT, (p_num % _bigT) / (_bigT / 10));
-            return str;
+            return string.Format("{0}.{1}T", p_num / _bigT, (p_num % _bigT) / (_bigT / 10));
         }
         else if (numLength >= 10)
         {
-            str = string.Format("{0}.{1}B", p_num / _bigB, (p_num % _bigB) / (_bigB / 10));
-            return str;
+            return string.Format("{0}.{1}B", p_num / _bigB, (p_num % _bigB) / (_bigB / 10));
         }
         else if (numLength >= 7)
         {
-            str = string.Format("{0}.{1}M", p_num / _bigM, (p_num % _bigM) / (_bigM / 10));
-            return str;
+            return string.Format("{0}.{1}M", p_num / _bigM, (p_num % _bigM) / (_bigM / 10));
         }
         else if (numLength >= 4)
         {
-            str = string.Format("{0}.{1}K", p_num / _bigK, (p_num % _bigK) / (_bigK / 10));
-            return str;
+            return string.Format("{0}.{1}K", p_num / _bigK, (p_num % _bigK) / (_bigK / 10));
         }
         else
         {
-            str = p_num.ToString();
-            return str;
+            return p_num.ToString();
         }
     }
 

@@ -24,7 +24,7 @@ public class LevelManager : MonoBehaviour
     /// Attack doubles while the HuoLi_QiangHua prop is held; _player_atk itself keeps the base
     /// value.
     /// </summary>
-    public BigNumber.BigInteger player_atk { get { return _player_atk * (PropManager.Instance.ContainProp(PropType.HuoLi_QiangHua) ? 2 : 1); ; } } //玩家攻击力
+    public BigNumber.BigInteger player_atk { get { return _player_atk * (PropManager.Instance.ContainProp(PropType.HuoLi_QiangHua) ? 2 : 1); } } //玩家攻击力
     private BigNumber.BigInteger _get_gold_count = 0;
     public BigNumber.BigInteger get_gold_count { get => _get_gold_count; }
     private int _get_box_count = 0;

@@ -54,8 +54,7 @@ public class ScorePrompt : MonoBehaviour
 	private void OnFadeUpdate(object p_value)
 	{
 		// iTween passes the tweened value boxed as an object; it is unboxed to float here.
-		float val = (float)p_value;
-		_text.alpha = val;
+		_text.alpha = (float)p_value;
 	}
 
 	private void OnFadeToComplete()

@@ -271,7 +271,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
                     // first.
                     if (GameDataManager.Instance.gameData.BOX_COUNT < 1)
                     {
-                        GameDataManager.Instance.gameData.BOX_COUNT = 1; ;
+                        GameDataManager.Instance.gameData.BOX_COUNT = 1;
                     }
                     View_teach.Instance.SetTeach(4, false);
                     break;
@@ -833,9 +833,7 @@ public class View_main : MonoBehaviourBase, IEnhancedScrollerDelegate
 
         // Same formula as RefreshRiChangShouYi so the popup amount matches the counter on the main
         // screen; the 24-hour clamp above caps a full day at 8,640 ticks.
-        BigInteger gold_count = goldConfig.glod_gain / 6 * (int)(span.TotalSeconds / 10);
-
-        return gold_count;
+        return goldConfig.glod_gain / 6 * (int)(span.TotalSeconds / 10);
     }
 
     void GetShouYiGold(int p_bei)

@@ -64,8 +64,7 @@ public class View_yamaxun : MonoBehaviour
         gameObject.SetActive(false);
 
         // Range(0, 100) yields 0 to 99, so an interstitial is shown on about half of closes.
-        int xx = Random.Range(0, 100);
-        if (xx < 50)
+        if (Random.Range(0, 100) < 50)
         {
             ironSourceMgr.Instance.ShowInterstitial(ADScene.table_overView);
         }
